@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum AttackPlayerAction
+{
+	KickBall,
+	TryGoal, 
+	SideKickBall,
+	BackKickBall,
+	HitEnemy,
+	Wait,
+    Defense,
+    MoveToBall,
+    Prepare
+}

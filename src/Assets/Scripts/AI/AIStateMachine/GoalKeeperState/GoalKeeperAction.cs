@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum GoalKeeperAction
+{
+	CurveKickBall,
+	KickBall,
+	SideKickBall,
+	MoveToDoor, 
+	HitEnemy,
+	Wait,
+    Ready,
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIInfo : MonoBehaviour
+{
+	public	CarUIFlag 	carUIFlag;
+	public CameraFade cameraFade;
+}

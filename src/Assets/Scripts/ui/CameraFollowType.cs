@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum CameraFollowType
+{
+	LookBall,
+	SmoothFollow,
+	Look,
+	Replay
+}

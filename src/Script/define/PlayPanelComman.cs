@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum FeatureViewPosType
+{
+    BOTTOM_MIDDLE, BOTTOM_LEFT, UP_MIDDLE
+
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public enum WindowName
+{    
+    GameWin,
+    MainWin,
+    QuickPlayWin,
+	QuickPlayInfoWin,
+	PauseWin,
+	ResultWin,
+    LevelResultWin,
+    SettingWin,
+	StoryModeChapterWin,
+	StoryModeLevelWin,
+	StoryModeInfoWin,
+	LeagueMenuWin,
+    ChampionShipWin,
+    LuckyWheelWin,
+    DailyBonusWin,
+    GarageWin,
+    AchievementWin,
+    QuestWin,
+    PlayerInfoWin,
+    ExitWin,
+    SaleWin,
+    SelectWeapon,
+    SelectItem,
+    ChampionShipInfoWin,
+	RateWin,
+    ShopWin,
+	HalfTimeWin,
+}
