@@ -109,7 +109,7 @@ public class CarManager : Singleton<CarManager>
 	/// Sets the npc idx.(random , champion and story mode)
 	/// </summary>
 	void SetNpcIdx() {
-		if (GlobalData.gameMode == GameMode.Quick) {
+		if (GlobalData.gameMode == GameMode.QuickPlay) {
 			opTeamIdx = UnityEngine.Random.Range(0, 10);
 			redPlayerIdx[0] = opTeamIdx * 3;
 			redPlayerIdx[1] = opTeamIdx * 3 + 1;

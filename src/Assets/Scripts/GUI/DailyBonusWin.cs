@@ -2,7 +2,6 @@
 /// Daily bonus win.
 /// </summary>
 using UnityEngine;
-using StatisticsTools;
 
 
 public class DailyBonusWin : WindowBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using StatisticsTools;
 
 public class GameWin : WindowBase
 {
@@ -127,7 +126,7 @@ public class GameWin : WindowBase
 
     void TryUseProp(GameObject go, bool pressed)
     {
-        if (currentProp == PropType.N)
+        if (currentProp == PropType.NULL)
         {
             return;
         }
@@ -147,7 +146,7 @@ public class GameWin : WindowBase
 
     void UseProp(GameObject go)
     {
-        if (currentProp == PropType.N)
+        if (currentProp == PropType.NULL)
         {
             return;
         }

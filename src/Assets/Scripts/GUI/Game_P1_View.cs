@@ -185,7 +185,7 @@ public class GameWinView : WindowView {
 
     public void SetPropIcon(PropType type)
     {
-        if(type == PropType.N)
+        if(type == PropType.NULL)
         {
             propIcon.enabled = false;
             return;

@@ -6,7 +6,7 @@ public class Door : MonoBehaviour
 	
 	void OnTriggerEnter(Collider c)
 	{
-		if(GameManager.instance.gameState != GameState.Gameing)
+		if(GameManager.instance.gameState != GameState.Playing)
 			return;
 
 	

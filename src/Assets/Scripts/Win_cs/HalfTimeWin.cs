@@ -27,8 +27,8 @@ public class HalfTimeView : WindowView
 		PlayerData data = Singleton<GameDataManager>.Instance.playerData;
 		blueTeamLogo.spriteName = "m" + myTeam.ToString();
 		redTeamLogo.spriteName = enemyTeam.ToString();
-		blueTeamLogo.SpriteFitHeight(110);
-		redTeamLogo.SpriteFitHeight(110);
+		GameTools.SpriteFitHeight(blueTeamLogo, 110);
+		GameTools.SpriteFitHeight(redTeamLogo, 110);
 		
 	}
 }

@@ -188,7 +188,7 @@ public class CameraManager : Singleton<CameraManager>
 
         float t = 0;
 
-        if (intensity == CamShakeIntensity.Normal)
+        if (intensity == CamShakeIntensity.Strong)
         {
             t = 0.5f;
         }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// The pause menu's view.
+public class PauseWinView : WindowView
+{
+	public GameObject resumeBt;
+	public GameObject quitBt;
+}
