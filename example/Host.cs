@@ -142,12 +142,17 @@ public class Host
 		return p != null ? p.depth : int.MinValue;
 	}
 
-	// The active object of that name that NGUI's camera would hit: the topmost panel first, its collider enabled.
+	// The active object of that name that NGUI's camera would hit: the topmost panel first, its collider and widget
+	// enabled, and inside the topmost window showing (a window on top covers those below it).
 	public GameObject Find(string name)
 	{
+		WindowView top = Player.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<WindowView>())
+			.OrderByDescending(v => PanelDepth(v.gameObject)).FirstOrDefault();
 		return Player.Objects()
 			.Where(go => go.activeInHierarchy && Named(go, name))
 			.Where(go => { Collider c = go.GetComponent<Collider>(); return c == null || c.enabled; })
+			.Where(go => { UIWidget w = go.GetComponent<UIWidget>(); return w == null || (w.enabled && w.alpha > 0.001f); })
+			.Where(go => { WindowView v = NGUITools.FindInParents<WindowView>(go); return v == null || v == top; })
 			.OrderByDescending(PanelDepth).FirstOrDefault();
 	}
 
@@ -167,10 +172,10 @@ public class Host
 			.OrderBy(g => PanelDepth(g.Key));
 		foreach (WindowView v in Player.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<WindowView>())
 			.Where(v => !groups.Any(g => g.Key == v.gameObject)))
-			sb.AppendLine("[" + v.name + "]");
+			sb.AppendLine("[" + v.name.Replace("(Clone)", "") + "]");
 		foreach (var g in groups)
 		{
-			sb.AppendLine("[" + g.Key.name + "]");
+			sb.AppendLine("[" + g.Key.name.Replace("(Clone)", "") + "]");
 			foreach (UILabel l in g)
 				sb.AppendLine("  " + l.name + ": " + l.text.Replace("\n", " / "));
 		}
