@@ -133,7 +133,8 @@ public class Host
 
 	static bool Named(GameObject go, string name)
 	{
-		return go.name == name || PathOf(go.transform).EndsWith("/" + name);
+		string path = PathOf(go.transform).Replace("(Clone)", "");
+		return go.name.Replace("(Clone)", "") == name || path.EndsWith("/" + name);
 	}
 
 	static int PanelDepth(GameObject go)

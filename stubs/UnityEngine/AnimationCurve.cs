@@ -9,10 +9,12 @@ namespace UnityEngine
 		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
+	[System.Serializable]
 	public class AnimationCurve
 	{
 		Keyframe[] curveKeys;
 
+		public AnimationCurve() { keys = null; }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public Keyframe[] keys

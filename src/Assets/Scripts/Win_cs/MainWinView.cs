@@ -7,6 +7,4 @@ public class MainWinView : WindowView
 	public GameObject storyMode;
 	public GameObject leagueBt;
 	public GameObject luckyWheelBt;
-	public GameObject settingBt;
-	public GameObject achievementBt;
 }

@@ -19,6 +19,7 @@ public class ChampionShipView : WindowView {
 		base.Show ();
 		reward.gameObject.SetActiveRecursively(false);
 		reset.gameObject.SetActiveRecursively(false);
+		for (int i = 8; i < 14; i++) teams[i].logo.enabled = teams[i].name.enabled = scoresLable[i].enabled = lineSprites[i % 2].enabled = true;
 	}
 }
 

@@ -6,6 +6,7 @@ public class CommonHead : MonoBehaviour {
 	public UILabel gemTxt;
 	public UILabel coinTxt;
 	public GameObject buy_screws,buy_gem;
+	public GameObject settingBt,cupBt;
 	public UISprite quesetNewSprite;
 	
 	string[] spriteName = new string[] {
@@ -17,6 +18,8 @@ public class CommonHead : MonoBehaviour {
 	void Awake () {
 		UIEventListener.Get(questBt).onClick += OnQuest;
 		UIEventListener.Get(playerInfoBt).onClick += OnPlayerInfo;
+		UIEventListener.Get(settingBt).onClick += OnSetting;
+		UIEventListener.Get(cupBt).onClick += OnCup;
 		
 		UIEventListener.Get(buy_screws).onClick += BuyCoin;
 		UIEventListener.Get(buy_gem).onClick += BuyGem;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The main menu, the hub that opens the garage, the story, the league, the lucky wheel, the settings and the achievements, and the daily bonus when one is due.
+// The main menu, the hub that opens the garage, the story, the league and the lucky wheel, and the daily bonus when one is due.
 public class MainWin : WindowBase
 {
 	internal MainWinView gameView;
@@ -13,8 +13,6 @@ public class MainWin : WindowBase
 		UIEventListener.Get(gameView.storyMode).onClick += StoryMode;
 		UIEventListener.Get(gameView.leagueBt).onClick += League;
 		UIEventListener.Get(gameView.luckyWheelBt).onClick += LuckyWheel;
-		UIEventListener.Get(gameView.settingBt).onClick += Setting;
-		UIEventListener.Get(gameView.achievementBt).onClick += Achievement;
 	}
 	
 	public override void Show()
@@ -54,15 +52,5 @@ public class MainWin : WindowBase
 	void LuckyWheel(GameObject go)
 	{
 		Singleton<UIManager>.Instance.ShowPopWin(WindowName.LuckyWheelWin);
-	}
-	
-	void Setting(GameObject go)
-	{
-		Singleton<UIManager>.Instance.ShowPopWin(WindowName.SettingWin);
-	}
-	
-	void Achievement(GameObject go)
-	{
-		Singleton<UIManager>.Instance.ShowPopWin(WindowName.AchievementWin);
 	}
 }
