@@ -8,9 +8,18 @@ using Xunit;
 // Starts the game as the host does, each test in a fresh world with a new save folder.
 public static class Game
 {
-	public static Host Start()
+	// guideDone: the save is a new one whose first-run guide is finished (tutorialState 4, as NPCDialog leaves it),
+	// so the game opens on the main menu; otherwise it is a brand new save and the guide starts.
+	public static Host Start(bool guideDone = true)
 	{
 		string data = Path.Combine(Path.GetTempPath(), "carsoccer-test-" + Guid.NewGuid().ToString("N"));
+		if (guideDone)
+		{
+			Directory.CreateDirectory(data);
+			Player.Reset(data);
+			Singleton<GameDataManager>.Instance.playerData.tutorialState = 4;
+			Singleton<GameDataManager>.Instance.Save();
+		}
 		return Host.Start(data);
 	}
 }

@@ -52,6 +52,7 @@ public class SpawnPool : MonoBehaviour {
 			return;
 		}
 		t.gameObject.SetActive(false);
+		t.parent = transform;
 		despawned.Add(t);
 	}
 }

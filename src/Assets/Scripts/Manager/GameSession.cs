@@ -47,6 +47,10 @@ public class GameSession : MonoBehaviour
 			return;
 		}
 		AddScores(Singleton<EventManager>.Instance.eventData.goalData.door_team);
+		if (TutorialManager.isInTut) {
+			Singleton<TutorialManager>.Instance.FinishedLevel();
+			GameManager.instance.GameOver();
+		}
 	}
 
 	public void AddScores(TeamColor concededTeam)

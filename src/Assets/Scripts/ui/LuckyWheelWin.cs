@@ -37,6 +37,7 @@ public class LuckyWheelWin : WindowBase
 		}
 		gameView.lightObj.SetActiveRecursively(false);
 		ShowCoin();
+		if (!Singleton<GameDataManager>.Instance.playerData.hasTut[1]) Singleton<TutorialManager>.Instance.ShowTut(1);
 	}
 	
 	public override void OnEscape()

@@ -52,6 +52,7 @@ public class PlayerInfoWin : WindowBase
 		{
 			GameTools.MoveToCenter(gameView.levelItems[Mathf.Min(pd.playerLevel, levelData.Length - 1)].gameObject);
 		}
+		if (!pd.hasTut[0]) Singleton<TutorialManager>.Instance.ShowTut(0);
 	}
 	
 	public override void OnEscape()

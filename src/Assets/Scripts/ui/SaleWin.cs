@@ -101,6 +101,6 @@ public class SaleWin : WindowBase
 			AddSaleThings (1);
 		}	
 		
-		Invoke ("Hide", 0.5f);
+		if (isShowing) Invoke ("Hide", 0.5f);
 	}
 }

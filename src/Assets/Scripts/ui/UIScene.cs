@@ -22,6 +22,14 @@ public class UIScene : Singleton<UIScene>
 
 	void Start()
 	{
+		if (Singleton<GameDataManager>.Instance.playerData.tutorialState == 0)
+		{
+			TutorialManager.isInTut = true;
+			GlobalData.level = 0;
+			StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[0]);
+			Loading.LoadToGame();
+			return;
+		}
 		Singleton<AudioManager>.Instance.InitUIAudio();
 		Singleton<AudioManager>.Instance.PlayBGM(0);
 		LoadPlayerCar();
