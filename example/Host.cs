@@ -108,10 +108,10 @@ public class Host
 		return error == null ? Screen() : error + "\n" + Screen();
 	}
 
-	// Runs the frames of that many seconds, holding the finger on the screen as set by `touch`.
+	// Runs the frames of that many seconds, holding the finger on the screen as set by `touch`; a quit ends its frame.
 	public void Wait(float seconds)
 	{
-		for (float t = 0; t < seconds && !Player.QuitRequested; t += Player.FrameTime)
+		for (float t = 0; t < seconds; t += Player.FrameTime)
 		{
 			if (finger.HasValue)
 			{
@@ -123,6 +123,8 @@ public class Host
 				if (!fingerDown) finger = null;
 			}
 			Player.Step();
+			if (Player.QuitRequested)
+				break;
 		}
 	}
 

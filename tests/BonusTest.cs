@@ -9,10 +9,17 @@ public class BonusTest
 {
 	static PlayerData Pd { get { return GameDataManager.Instance.playerData; } }
 
-	static void BuyGemsAndWheelCoins(Host host)
+	//opens the lucky wheel the first time: its guide hint shows, three taps dismiss it
+	static void OpenWheel(Host host)
+	{
+		host.Do("click luckyWheelBt");
+		host.Wait(2);
+		for (int i = 0; i < 3; i++) host.Do("click bgCollider");
+	}
+
+	static void BuyWheelCoins(Host host)
 	{
 		Platform.Instance.OnPurchaseSuccess("gold_499");//the store's callback: 130 gems paid
-		host.Do("click luckyWheelBt");
 		host.Do("click buy1Bt");
 		Assert.Equal(1, Pd.wheelCoin);
 		Assert.Equal(120, Pd.gem);
@@ -48,7 +55,8 @@ public class BonusTest
 		host.Do("click closeBt");
 		UISprite badge = host.FindAny("quesetNewSprite").GetComponent<UISprite>();
 		Assert.False(badge.enabled);
-		BuyGemsAndWheelCoins(host);
+		OpenWheel(host);
+		BuyWheelCoins(host);
 		host.Do("click closeBt");
 		Assert.True(badge.enabled);
 		string s = host.Do("click questBt");
@@ -76,6 +84,10 @@ public class BonusTest
 		Assert.Equal(levels.Length + 1, Regex.Matches(s, "levelLabel: Lv\\.").Count);
 		Assert.Single(Regex.Matches(s, "abilityLabel: " + Regex.Escape(levels[0].content)));
 		Assert.Single(Regex.Matches(s, "abilityLabel"));
+		host.Wait(2);
+		host.Do("click bgCollider");
+		host.Do("click bgCollider");
+		Assert.DoesNotContain("[PlayerInfoWin]", host.Do("click closeBt"));
 		Assert.Empty(Player.Errors);
 	}
 
@@ -84,11 +96,10 @@ public class BonusTest
 	{
 		Host host = Game.Start();
 		host.Do("click closeBt");
-		host.Do("click luckyWheelBt");
+		OpenWheel(host);
 		host.Do("click spinBt");
 		Assert.Equal(0, Pd.luckWheelTimes);
-		host.Do("click closeBt");
-		BuyGemsAndWheelCoins(host);
+		BuyWheelCoins(host);
 		LuckyWheelView view = Player.Objects().SelectMany(g => g.GetComponents<LuckyWheelView>()).Single();
 		int coin = Pd.coin, gem = Pd.gem, boosts = Pd.boostNum.Sum(), parts = Pd.HasGetWheelItem.Count(b => b);
 		host.Do("click spinBt");

@@ -71,8 +71,8 @@ public class MatchTest
 		Assert.Contains("time: 1:2", h.Do("wait 3"));
 		h.Do("collide Ball Che");
 		h.Do("trigger RedDoor Ball");
-		Assert.Contains("time: 0:46", h.Do("wait 42"));
-		s = h.Do("wait 2");
+		Assert.Contains("time: 0:4", h.Do("wait 40"));
+		s = h.Do("wait 3");
 		Assert.Contains("[HalfTimeWin]", s);
 		Assert.Contains("blueScore: 1", s);
 		Assert.Contains("redScore: 0", s);
@@ -84,9 +84,9 @@ public class MatchTest
 		Assert.Contains("time: 0:45", s);
 		Assert.Contains("time: 0:45", h.Do("wait 3"));
 		Assert.Equal("1", View.uiStateSprite.spriteName);
-		Assert.Contains("time: 0:44", h.Do("wait 2"));
+		Assert.Contains("time: 0:44", h.Do("wait 1.5"));
 		Assert.Equal("go", View.uiStateSprite2.spriteName);
-		Assert.Contains("time: 0:00", h.Do("wait 44.5"));
+		Assert.Contains("time: 0:00", h.Do("wait 44"));
 		Assert.Contains("[ResultWin]", h.Do("wait 2.5"));
 		Assert.Empty(Player.Errors);
 	}

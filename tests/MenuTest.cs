@@ -32,10 +32,16 @@ public class MenuTest
 		host.Do("click smallBt2");
 		host.Do("click tyre2");
 		Assert.Contains("coinTxt: 500", host.Do("click buyBt"));
+		host.Do("key escape");
+		host.Do("click closeBt");
+		Assert.Contains("[ExitWin]", host.Do("key escape"));
+		host.Do("click yesBt");
+		Assert.True(host.Quit);
 		Assert.Empty(Player.Errors);
 
 		host = Host.Start(Application.persistentDataPath);
 		Assert.Contains("coinTxt: 500", host.Do("click closeBt"));
+		Assert.True(Data.hasBoughtWheel[2]);
 		Assert.Empty(Player.Errors);
 	}
 

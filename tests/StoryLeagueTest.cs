@@ -8,26 +8,10 @@ public class StoryLeagueTest
 {
 	static PlayerData Data { get { return Singleton<GameDataManager>.Instance.playerData; } }
 
-	// A new save starts with the guide: this plays it as TutorialTest does, up to StoryModeInfoWin of level 2, where
-	// the guide ends with Play.
-	static Host Guided()
-	{
-		Host h = Game.Start();
-		foreach (string c in ("click bg;click team1;click okBt;wait 6.5;click bgCollider;click bgCollider;click bgCollider;click bgCollider;"
-			+ "touch 140 230;wait 3;touch up;wait 3;click bgCollider;click propBt;collide Missile Rusty;wait 15;click propBt;collide Missile Rusty;wait 1;click bgCollider;"
-			+ "touch 140 230;wait 0.5;touch up;press boostBt;wait 1;release boostBt;trigger RedDoor Ball;wait 3;click nextBt;click nextBt;wait 3;"
-			+ "click bgCollider;click bgCollider;click bgCollider;click garageBt;click smallBt3;click decor1;click buyBt;wait 3;click bgCollider;click bgCollider;click bgCollider;click bgCollider;"
-			+ "click matchBt;click storyMode;click chapter0;click level1;click selectWeapon;click ownBt;click closeBt").Split(';'))
-			h.Do(c);
-		return h;
-	}
-
-	// The guide finished, the game started again on its save, at the main menu.
+	// The main menu of a new save whose guide is done, its daily bonus closed.
 	static Host Menu()
 	{
-		Host h = Guided();
-		h.Do("click nextBt");
-		h = Host.Start(Application.persistentDataPath);
+		Host h = Game.Start();
 		h.Do("click closeBt");
 		return h;
 	}
@@ -53,14 +37,17 @@ public class StoryLeagueTest
 	[Fact]
 	public void StoryLevelIsPlayedThroughLoadingAndItsStarsAndUnlockAreSaved()
 	{
-		Host h = Guided();
-		string s = h.Screen();
-		Assert.Contains("titleTxt: LEVEL 2", s);
-		Assert.Contains("mission1: Get the first touch 2 times", s);
+		Host h = Menu();
+		Assert.Contains("titleTxt: The Black God", h.Do("click storyMode"));
+		string s = h.Do("click chapter0");
+		Assert.Contains("title: LEVEL 5", s);
+		Assert.Contains("typeLabel: SHOT BALLS", s);
+		Assert.StartsWith("no clickable object", h.Do("click level1"));
+		Assert.Contains("mission1: Score 2 goals", h.Do("click level0"));
 		h.Do("click selectBoost");
 		h.Do("click buyBt");
 		Assert.Contains("equipBt: Unequip", h.Do("click ownBt"));
-		Assert.Equal(700, GameDataManager.Instance.CoinNum);
+		Assert.Equal(1700, GameDataManager.Instance.CoinNum);
 		h.Do("click closeBt");
 		h.Do("click selectWeapon");
 		Assert.Contains("[ShopWin]", h.Do("click buyBt"));
@@ -68,28 +55,28 @@ public class StoryLeagueTest
 		h.Do("click closeBt");
 		Assert.Contains("[GameWin]", h.Do("click nextBt"));
 		Assert.Equal(GameMode.Story, GlobalData.gameMode);
-		Assert.Equal(1, GlobalData.level);
+		Assert.Equal(GameType.NormalMatch, GlobalData.gameType);
 
 		s = Play(h, 2);
 		Assert.Contains("[LevelResultWin]", s);
 		Assert.DoesNotContain("Retry", s);
-		Assert.Equal(7, Data.levelStar[1]);
-		Assert.Equal(4, Data.chapterStar[0]);
-		Assert.Equal(2, Data.currentLevel);
+		Assert.Equal(3, Data.levelStar[0]);
+		Assert.Equal(2, Data.chapterStar[0]);
+		Assert.Equal(1, Data.currentLevel);
 		s = h.Do("click nextBt");
 		Assert.Contains("[StoryModeLevelWin]", s);
-		Assert.Contains("starNumLabel: 4", s);
-		Assert.StartsWith("no clickable object", h.Do("click level3"));
+		Assert.Contains("starNumLabel: 2", s);
 
 		h = Host.Start(Application.persistentDataPath);
 		h.Do("click closeBt");
-		Assert.Contains("starNum: 4", h.Do("click storyMode"));
+		Assert.Contains("starNum: 2", h.Do("click storyMode"));
 		h.Do("click chapter0");
-		h.Do("click level1");
+		Assert.StartsWith("no clickable object", h.Do("click level2"));
+		Assert.Contains("titleTxt: LEVEL 2", h.Do("click level1"));
 		h.Do("click nextBt");
 		s = Play(h, 0);
 		Assert.Contains("retryBt: Retry", s);
-		Assert.Equal(7, Data.levelStar[1]);
+		Assert.Equal(1, Data.currentLevel);
 		Assert.Contains("[GameWin]", h.Do("click retryBt"));
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(1, GlobalData.level);
@@ -176,7 +163,10 @@ public class StoryLeagueTest
 	[Fact]
 	public void LoadingSavesThenLoadsTheNextSceneWithItsBarFollowing()
 	{
-		Host h = Guided();
+		Host h = Menu();
+		h.Do("click storyMode");
+		h.Do("click chapter0");
+		h.Do("click level0");
 		h.Do("click selectBoost");
 		h.Do("click buyBt");
 		h.Do("click ownBt");

@@ -29,6 +29,7 @@ namespace UnityEngine
 		{
 			Player.QuitRequested = true;
 			Player.SendAll("OnApplicationQuit", null);
+			foreach (GameObject g in Player.Objects()) if (g.transform.parent == null) Object.Destroy(g);
 		}
 	}
 
