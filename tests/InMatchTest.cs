@@ -22,6 +22,13 @@ public class InMatchTest
 		return h;
 	}
 
+	// Hands the player's car a prop as a prop box does, and presses the prop button.
+	static void Fire(Host h, PropType type)
+	{
+		Cars.playerController.carProps.OnGetProp(type);
+		h.Do("click propBt");
+	}
+
 	static float Dist(Transform a, Transform b)
 	{
 		Vector3 d = a.position - b.position;
@@ -105,6 +112,198 @@ public class InMatchTest
 			Assert.True(Vector2.Distance(ai.targetPos, new Vector2(prey.position.x, prey.position.z)) < 5, "T" + ai.name + ai.targetPos + prey.position);
 			if (ai.teamColor == TeamColor.Red) Assert.True(Dist(ai.mTransform, prey) < 15, "D" + ai.name + ai.mTransform.position);
 		}
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void BoxesAndSpeedBallsGiveTheirPropAndEachShotHurtsTheRivalItReaches()
+	{
+		Host h = Match(10);
+		CarBase che = Cars.playerController, max = Cars.blueTeamC[1];
+		CarBase[] red = Cars.redTeamC;
+		// the equipped weapon: a teammate is no target, a rival takes 300; the weapon comes back after its cooldown
+		Assert.Equal(PropType.Missile, che.carProps.currentProp);
+		h.Do("click propBt");
+		h.Do("collide Missile Max");
+		h.Do("collide Missile " + red[0].name);
+		Assert.Equal(new[] { 1200f, 600, 900, 900 }, new[] { max }.Concat(red).Select(c => c.carHealth.blood));
+		Assert.Equal(PropType.NULL, che.carProps.currentProp);
+		Assert.True(Hud.propCD.enabled);
+
+		h.Do("trigger PropPos0/trigger Che");
+		Assert.NotEqual(PropType.NULL, che.carProps.currentProp);
+		Assert.Equal(PropsSystem.Instance.GetSpriteName(che.carProps.currentProp), Hud.propIcon.spriteName);
+		Assert.Null(h.FindAny("PropPos0/trigger"));
+		float fuel = che.boostNum;
+		h.Do("trigger SpeedPos0/trigger Che");
+		Assert.Equal(Mathf.Min(fuel + 50, che.carSetup.maxFuel), che.boostNum, 0);
+
+		Fire(h, PropType.SeekMissile);
+		h.Do("collide SeekMissile " + red[1].name);
+		Fire(h, PropType.Claw);
+		h.Do("collide Claw " + red[2].name);
+		Assert.True(Vector3.Dot(red[2].mRigidbody.velocity, che.mTransform.position - red[2].mTransform.position) > 0);
+		Fire(h, PropType.Mine);
+		h.Wait(1);
+		h.Do("trigger Mine " + red[2].name);
+		Assert.Equal(new[] { 600f, 600, 400 }, red.Select(c => c.carHealth.blood));
+		h.Wait(14);
+		Assert.Equal(PropType.Missile, che.carProps.currentProp);
+		Assert.False(Hud.propCD.enabled);
+		Assert.NotNull(h.FindAny("PropPos0/trigger"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void IceWaveAndTimeStopReachTheRivalsInRangeShieldSpikeAndSolidDoorGuardTheCarAndItsDoorAndTheAIFiresPropsToo()
+	{
+		Host h = Match(10);
+		CarBase che = Cars.playerController, dusty = Cars.redTeamC[0], buck = Cars.redTeamC[2];
+		h.Do("touch 140 230");
+		h.Wait(1);
+		h.Do("touch up");
+		for (int i = 0; i < 50 && Dist(dusty.mTransform, che.mTransform) > 15; i++) h.Wait(0.1f);
+		Assert.True(Dist(buck.mTransform, che.mTransform) > 40);
+
+		Fire(h, PropType.Ice);
+		Vector3 at = dusty.mTransform.position;
+		h.Wait(3);
+		Assert.True(dusty.carProps.isIcing && !buck.carProps.isIcing);
+		Assert.Equal(at, dusty.mTransform.position);
+		h.Wait(3);
+		Assert.False(dusty.carProps.isIcing);
+
+		for (int i = 0; i < 50 && Dist(dusty.mTransform, che.mTransform) > 15; i++) h.Wait(0.1f);
+		Fire(h, PropType.Wave);
+		Assert.Equal(new[] { 800f, 900 }, new[] { dusty.carHealth.blood, buck.carHealth.blood });
+		Assert.True(Vector3.Dot(dusty.mRigidbody.velocity, dusty.mTransform.position - che.mTransform.position) > 0);
+
+		Fire(h, PropType.TimeStop);
+		Assert.True(Cars.redTeamC.All(c => !c.isEnableCar) && Hud.timeStopTexture.enabled);
+		Assert.Contains("timeStopLabel: 5", h.Screen());
+		h.Wait(5.5f);
+		Assert.True(Cars.redTeamC.All(c => c.isEnableCar) && !Hud.timeStopTexture.enabled);
+
+		// a crash hurts both cars, a shielded one not; a spiked one hands its hurt back too
+		float[] hp = { che.carHealth.blood, dusty.carHealth.blood };
+		Fire(h, PropType.Shield);
+		h.Do("collide Che " + dusty.name);
+		Assert.Equal(hp[0], che.carHealth.blood, 0);
+		Assert.True(dusty.carHealth.blood < hp[1]);
+		h.Wait(5.5f);
+		Assert.False(che.carProps.isShield);
+		Fire(h, PropType.Spike);
+		hp = new[] { che.carHealth.blood, dusty.carHealth.blood };
+		h.Do("collide Che " + dusty.name);
+		Assert.Equal(2 * (hp[0] - che.carHealth.blood), hp[1] - dusty.carHealth.blood, 0);
+
+		GameObject door = PitchManager.Instance.pitchInfo.blueSolidDoor;
+		Fire(h, PropType.SolidDoor);
+		Assert.True(door.activeSelf);
+		h.Wait(5.5f);
+		Assert.False(door.activeSelf);
+		Assert.Empty(Player.Errors);
+
+		h = Match(40);
+		h.Wait(15);
+		AICarController[] ais = Cars.redTeamC.Concat(Cars.blueTeamC.Skip(1)).Cast<AICarController>().ToArray();
+		Assert.All(ais, ai => Assert.True(ai.carProps.currentProp != PropType.NULL || ai.carData.useWeapons > 0));
+		Assert.True(ais.Sum(ai => ai.carData.useWeapons) > 0);
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void AHitTakesHPOnTheFlagAtZeroTheCarExplodesAndComesBackAtARespawnPointAndKillsShowOnTheHud()
+	{
+		Host h = Match(0);
+		CarBase che = Cars.playerController;
+		CarBase[] red = Cars.redTeamC;
+		PitchInfo pitch = PitchManager.Instance.pitchInfo;
+		h.Do("click propBt");
+		h.Do("collide Missile " + red[0].name);
+		Assert.Equal(200, red[0].carHealth.blood);
+		Assert.Equal(0.4f, red[0].carHealth.uiRef.hpSprite.fillAmount, 3);
+		for (int k = 0; k < 2; k++)
+		{
+			Fire(h, PropType.Missile);
+			h.Do("collide Missile " + red[k].name);
+			if (k == 1)
+			{
+				Fire(h, PropType.Missile);
+				h.Do("collide Missile " + red[k].name);
+			}
+			Assert.True(red[k].isDead);
+			Assert.False(red[k].carHealth.uiRef.gameObject.activeSelf);
+			Assert.Equal(k == 0 ? "KILL01" : "DOUBLE KILL01", Hud.uiStateSprite2.spriteName);
+		}
+		Assert.NotNull(h.FindAny("baoza"));
+		h.Wait(10);
+		Assert.False(red[0].isDead);
+		Assert.Equal(500, red[0].carHealth.blood);
+		Assert.Equal(1, red[0].carHealth.uiRef.hpSprite.fillAmount);
+		Assert.True(red[0].carHealth.uiRef.gameObject.activeSelf);
+		Assert.Contains(pitch.redRespawnPos, t => Dist(t, red[0].mTransform) < 3);
+
+		// red's shots at the player's car: the revive countdown shows until it comes back
+		for (int i = 0; i < 5 && !che.isDead; i++)
+		{
+			red[2].carProps.OnGetProp(PropType.Missile);
+			red[2].carProps.UseCurrentProp();
+			h.Do("collide Missile Che");
+		}
+		Assert.True(che.isDead);
+		string screen = h.Do("wait 3");
+		Assert.Contains("reviveCountDown: 6", screen);
+		Assert.DoesNotContain("propBt", screen);
+		h.Wait(7);
+		Assert.False(che.isDead);
+		Assert.Contains(pitch.blueRespawnPos, t => Dist(t, che.mTransform) < 3);
+		Assert.Contains("propBt: Weapon", h.Screen());
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void DeathmatchRingShrinksAndHurtsCarsOutsideKillsScoreAndAWipedOutTeamEndsTheMatch()
+	{
+		Host h = Match(4);
+		CarBase che = Cars.playerController;
+		float ring = PitchManager.Instance.GetLightDist();
+		// out of the ring: the player's car and the red cars that hunt it lose HP
+		h.Do("touch 140 50");
+		h.Wait(4);
+		h.Do("touch up");
+		Assert.True(PitchManager.Instance.GetLightDist() < ring);
+		while (che.mTransform.position.magnitude < PitchManager.Instance.GetLightDist()) h.Wait(0.5f);
+		float hp = che.carHealth.blood;
+		h.Wait(1);
+		Assert.InRange(hp - che.carHealth.blood, 50, 70);
+		Assert.True(Hud.broken.particle2D.enabled);
+		h.Do("click propBt");
+		h.Do("collide Missile " + Cars.redTeamC[0].name);
+		for (int i = 0; i < 60 && !Cars.isAllDead(TeamColor.Red); i++) h.Wait(1);
+		Assert.True(Cars.isAllDead(TeamColor.Red));
+		Assert.Equal(3, GameManager.instance.gameSession.blueScores);
+		Assert.Equal("B3", Hud.blueNumSprites[0].spriteName);
+		Assert.Contains("[ResultWin]", h.Do("wait 3"));
+		Assert.Empty(Player.Errors);
+	}
+
+	[Fact]
+	public void ShootBallsNineBallsEachScoredLeavesPlayAndTheLastEndsTheMatch()
+	{
+		Host h = Match(2);
+		PitchManager pitch = PitchManager.Instance;
+		for (int i = 9; i > 0; i--)
+		{
+			Assert.Equal(i, pitch.GetActiveBall().size);
+			h.Do("collide Ball Che");
+			h.Do(i == 5 ? "trigger BlueDoor Ball" : "trigger RedDoor Ball");
+			h.Wait(1);
+			Assert.All(Cars.redTeamC.Concat(Cars.blueTeamC.Skip(1)).Cast<AICarController>(), ai => Assert.True(i == 1 || ai.ballTrans.gameObject.activeSelf));
+		}
+		Assert.Equal(0, pitch.GetActiveBall().size);
+		Assert.Equal(new[] { 8, 1 }, new[] { GameManager.instance.gameSession.blueScores, GameManager.instance.gameSession.redScores });
+		Assert.Contains("[ResultWin]", h.Do("wait 3"));
 		Assert.Empty(Player.Errors);
 	}
 }

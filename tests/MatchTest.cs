@@ -16,9 +16,9 @@ public class MatchTest
 	}
 
 	// Loads a story level's match as its info window does.
-	static Host Level(int level)
+	static Host Level(int level, Host h = null)
 	{
-		Host h = Menu();
+		h = h ?? Menu();
 		GlobalData.level = level;
 		StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[level]);
 		Loading.LoadToGame();
@@ -31,7 +31,14 @@ public class MatchTest
 		string[] pitchNames = { "Weststeel Factory", "Weststeel Factory-SP", "Highland Arena-SP" };
 		foreach (int level in new[] { 0, 2, 4 }) // normal match on pitch 1, shot balls on pitch 3, deathmatch on pitch 4
 		{
-			Host h = Level(level);
+			Host h = Menu();
+			h.Do("click garageBt");
+			h.Do("click closeBt");
+			h.Do("click smallBt2");
+			h.Do("click tyre2");
+			h.Do("click buyBt");
+			float hp = ((GarageWin)Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin)).gameView.slider_yellow[0].value * GarageWin.MAX_HP;
+			Level(level, h);
 			Assert.Contains("animLabel: " + pitchNames[level / 2], h.Do("wait 4"));
 			PitchInfo pitch = Singleton<PitchManager>.Instance.pitchInfo;
 			Assert.Equal(level == 4 ? "Pitch02(Clone)" : "Pitch01(Clone)", pitch.name);
@@ -40,6 +47,7 @@ public class MatchTest
 			Assert.Equal(new[] { 1, 9, 0 }[level / 2], Object.FindObjectsOfType(typeof(Ball)).Length);
 			Assert.IsType<JoysticCarController>(Cars.playerController);
 			Assert.Equal(Singleton<GameDataManager>.Instance.playerData.carID, Cars.playerController.carSetup.carIndex);
+			Assert.Equal(hp, Cars.playerController.carSetup.carBlood, 1);
 			Assert.Equal(5, Cars.blueTeamC.Concat(Cars.redTeamC).OfType<AICarController>().Count());
 			string count = "";
 			for (int i = 0; i < 150 && GameManager.instance.gameState != GameState.Playing; i++)
@@ -154,7 +162,8 @@ public class MatchTest
 		GlobalData.PitchIdx = 2;
 		Loading.LoadToGame();
 		h.Wait(12);
-		string red = Cars.redTeam[1].name;
+		CarBase redCar = Cars.redTeamC[1];
+		string red = redCar.name;
 		foreach (string car in new[] { "Che", red, red })
 		{
 			h.Do("collide Ball " + car);
@@ -162,8 +171,7 @@ public class MatchTest
 			h.Wait(2);
 			h.Do("click replayBg");
 		}
-		h.Wait(40);
-		h.Wait(2);
+		h.Wait(42);
 		h.Do("click bg");
 		string s = h.Do("wait 52");
 		Assert.Contains("lose: You Lose", s);
@@ -172,7 +180,8 @@ public class MatchTest
 		Assert.False(ResultWin.isMyMVP);
 		ResultWinView v = ((ResultWin)Singleton<UIManager>.Instance.GetWindowByName(WindowName.ResultWin)).gameView;
 		Assert.Equal(new[] { "Che", "1000", "1", "0", "0" }, new[] { v.blueDatas[0].nameTxt, v.blueDatas[0].scoresTxt, v.blueDatas[0].goalTxt, v.blueDatas[0].killTxt, v.blueDatas[0].damageTxt }.Select(l => l.text));
-		Assert.Equal(new[] { red, "2000", "2" }, new[] { v.redDatas[1].nameTxt, v.redDatas[1].scoresTxt, v.redDatas[1].goalTxt }.Select(l => l.text));
+		CarData d = redCar.carData; // the AI's weapons may have dealt damage
+		Assert.Equal(new[] { red, d.GetScore().ToString(), "2", d.crash.ToString(), d.damage.ToString() }, new[] { v.redDatas[1].nameTxt, v.redDatas[1].scoresTxt, v.redDatas[1].goalTxt, v.redDatas[1].killTxt, v.redDatas[1].damageTxt }.Select(l => l.text));
 		Assert.True(v.redDatas[1].mvpSprite.enabled);
 		Assert.False(v.blueDatas[0].mvpSprite.enabled);
 		Assert.Equal(1, Singleton<GameDataManager>.Instance.playerData.goalsAchieve);

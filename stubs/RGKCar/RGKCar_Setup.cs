@@ -1,4 +1,4 @@
-// Stand-in for Racing Game Kit's RGKCar_Setup with this game's additions: the car's tuning, its stats from the CSV tables and its plain FX state.
+// Stand-in for Racing Game Kit's RGKCar_Setup with this game's additions: the car's tuning, its stats from the CSV tables, its plain FX state and the crash hook that hands a car-to-car collision to CarBase.OnHit.
 using System;
 using UnityEngine;
 
@@ -94,6 +94,12 @@ public class RGKCar_Setup : MonoBehaviour {
 
 	public void SetCenterOfMass () {
 		if (rigidbody) rigidbody.centerOfMass = centerOfMass;
+	}
+
+	// the kit's crash hook: a car that runs into another car takes the hit (CarBase.OnHit)
+	void OnCollisionEnter (Collision c) {
+		CarBase self = GetComponent<CarBase>(), other = c.gameObject.GetComponent<CarBase>();
+		if (self && other) self.OnHit(other);
 	}
 
 	public void StopWheel () {
