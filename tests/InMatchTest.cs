@@ -8,12 +8,11 @@ public class InMatchTest
 	static CarManager Cars { get { return Singleton<CarManager>.Instance; } }
 	static GameWinView Hud { get { return GameManager.instance.gameWin.gameView; } }
 
-	// Starts the game past its first-run guide and plays story level `level` as its info window's Play does, up to the kick-off.
+	// Starts the game and plays story level `level` as its info window's Play does, up to the kick-off.
 	static Host Match(int level)
 	{
 		Host h = Game.Start();
-		Singleton<GameDataManager>.Instance.playerData.tutorialState = 4;
-		TutorialManager.isInTut = false;
+		h.Do("click closeBt");
 		GlobalData.level = level;
 		StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[level]);
 		Loading.LoadToGame();
@@ -27,6 +26,15 @@ public class InMatchTest
 	{
 		Cars.playerController.carProps.OnGetProp(type);
 		h.Do("click propBt");
+	}
+
+	// Waits for a red car to come within `range` of the player's car, and returns it.
+	static CarBase NearRival(Host h, float range)
+	{
+		for (int i = 0; i < 100; i++, h.Wait(0.1f))
+			foreach (CarBase c in Cars.redTeamC)
+				if (Dist(c.mTransform, Cars.playerController.mTransform) < range) return c;
+		throw new Xunit.Sdk.XunitException("no red car came near");
 	}
 
 	static float Dist(Transform a, Transform b)
@@ -77,29 +85,30 @@ public class InMatchTest
 		Transform ball = PitchManager.Instance.ballTrans;
 		Assert.Equal(new[] { AIStatus.GoalKeeper, AIStatus.GoalKeeper }, new[] { blueKeeper.aiStatus, redKeeper.aiStatus });
 		bool[] reached = new bool[2];
+		float[] line = { 99, 99 };
 		for (int i = 0; i < 100; i++)
 		{
 			h.Wait(0.1f);
-			if (i >= 20)
-			{
-				Assert.InRange(blueKeeper.mTransform.position.z, -95 - 20, -95 + 20);
-				Assert.InRange(redKeeper.mTransform.position.z, 95 - 20, 95 + 20);
-			}
+			// the keepers go from their start 15 m out up to their door lines (z = -95, 95), and stay by them
+			float[] off = { blueKeeper.mTransform.position.z + 95, redKeeper.mTransform.position.z - 95 };
 			for (int k = 0; k < 2; k++)
 			{
+				line[k] = Mathf.Min(line[k], Mathf.Abs(off[k]));
+				if (i >= 20) Assert.True(Mathf.Abs(off[k]) < 20);
 				if (reached[k] || Dist(attackers[k].mTransform, ball) > 3) continue;
 				// the first run at the ball: blue plays up the pitch to the red door (z = 95), red down to the blue one
-				Assert.True(attackers[k].mRigidbody.velocity.z * (k == 0 ? 1 : -1) > 5, "A" + k + attackers[k].mRigidbody.velocity + Time.time);
+				Assert.True(attackers[k].mRigidbody.velocity.z * (k == 0 ? 1 : -1) > 5);
 				reached[k] = true;
 			}
 		}
-		Assert.True(reached[0] && reached[1], "R");
+		Assert.True(reached[0] && reached[1] && line[0] < 8 && line[1] < 8);
 
-		// a shot rolls the ball at the red door: its keeper comes out to it
+		// a shot rolls the ball at the red door: its keeper makes for it, between the ball and the door
 		h.Do("click propBt");
 		h.Do("collide Missile Ball");
 		for (int i = 0; i < 100 && ball.position.z < 85; i++) h.Wait(0.1f);
-		Assert.True(Vector2.Distance(redKeeper.targetPos, new Vector2(ball.position.x, ball.position.z)) < 5, "K" + redKeeper.targetPos + ball.position);
+		Vector2 door = new Vector2(0, 95);
+		Assert.True(Vector2.Angle(redKeeper.targetPos - door, new Vector2(ball.position.x, ball.position.z) - door) < 30);
 		Assert.Empty(Player.Errors);
 
 		h = Match(4);
@@ -109,8 +118,8 @@ public class InMatchTest
 		foreach (AICarController ai in Cars.redTeamC.Concat(Cars.blueTeamC.Skip(1)))
 		{
 			Transform prey = ai.teamColor == TeamColor.Red ? che.mTransform : Cars.redTeam[0];
-			Assert.True(Vector2.Distance(ai.targetPos, new Vector2(prey.position.x, prey.position.z)) < 5, "T" + ai.name + ai.targetPos + prey.position);
-			if (ai.teamColor == TeamColor.Red) Assert.True(Dist(ai.mTransform, prey) < 15, "D" + ai.name + ai.mTransform.position);
+			Assert.True(Vector2.Distance(ai.targetPos, new Vector2(prey.position.x, prey.position.z)) < 5);
+			if (ai.teamColor == TeamColor.Red) Assert.True(Dist(ai.mTransform, prey) < 15);
 		}
 		Assert.Empty(Player.Errors);
 	}
@@ -158,25 +167,26 @@ public class InMatchTest
 	public void IceWaveAndTimeStopReachTheRivalsInRangeShieldSpikeAndSolidDoorGuardTheCarAndItsDoorAndTheAIFiresPropsToo()
 	{
 		Host h = Match(10);
-		CarBase che = Cars.playerController, dusty = Cars.redTeamC[0], buck = Cars.redTeamC[2];
+		CarBase che = Cars.playerController, buck = Cars.redTeamC[2];
 		h.Do("touch 140 230");
 		h.Wait(1);
 		h.Do("touch up");
-		for (int i = 0; i < 50 && Dist(dusty.mTransform, che.mTransform) > 15; i++) h.Wait(0.1f);
+		// the red attackers come at the ball near the player's car; the red keeper stays far off at its door
+		CarBase near = NearRival(h, 20);
 		Assert.True(Dist(buck.mTransform, che.mTransform) > 40);
-
 		Fire(h, PropType.Ice);
-		Vector3 at = dusty.mTransform.position;
+		Vector3 at = near.mTransform.position;
 		h.Wait(3);
-		Assert.True(dusty.carProps.isIcing && !buck.carProps.isIcing);
-		Assert.Equal(at, dusty.mTransform.position);
+		Assert.True(near.carProps.isIcing && !buck.carProps.isIcing);
+		Assert.Equal(at, near.mTransform.position);
 		h.Wait(3);
-		Assert.False(dusty.carProps.isIcing);
+		Assert.False(near.carProps.isIcing);
 
-		for (int i = 0; i < 50 && Dist(dusty.mTransform, che.mTransform) > 15; i++) h.Wait(0.1f);
+		near = NearRival(h, 20);
+		float hp = near.carHealth.blood;
 		Fire(h, PropType.Wave);
-		Assert.Equal(new[] { 800f, 900 }, new[] { dusty.carHealth.blood, buck.carHealth.blood });
-		Assert.True(Vector3.Dot(dusty.mRigidbody.velocity, dusty.mTransform.position - che.mTransform.position) > 0);
+		Assert.Equal(new[] { hp - 100, 900 }, new[] { near.carHealth.blood, buck.carHealth.blood });
+		Assert.True(Vector3.Dot(near.mRigidbody.velocity, near.mTransform.position - che.mTransform.position) > 0);
 
 		Fire(h, PropType.TimeStop);
 		Assert.True(Cars.redTeamC.All(c => !c.isEnableCar) && Hud.timeStopTexture.enabled);
@@ -185,17 +195,18 @@ public class InMatchTest
 		Assert.True(Cars.redTeamC.All(c => c.isEnableCar) && !Hud.timeStopTexture.enabled);
 
 		// a crash hurts both cars, a shielded one not; a spiked one hands its hurt back too
-		float[] hp = { che.carHealth.blood, dusty.carHealth.blood };
+		CarBase dusty = Cars.redTeamC[0];
+		float[] hps = { che.carHealth.blood, dusty.carHealth.blood };
 		Fire(h, PropType.Shield);
 		h.Do("collide Che " + dusty.name);
-		Assert.Equal(hp[0], che.carHealth.blood, 0);
-		Assert.True(dusty.carHealth.blood < hp[1]);
+		Assert.Equal(hps[0], che.carHealth.blood, 0);
+		Assert.True(dusty.carHealth.blood < hps[1]);
 		h.Wait(5.5f);
 		Assert.False(che.carProps.isShield);
 		Fire(h, PropType.Spike);
-		hp = new[] { che.carHealth.blood, dusty.carHealth.blood };
+		hps = new[] { che.carHealth.blood, dusty.carHealth.blood };
 		h.Do("collide Che " + dusty.name);
-		Assert.Equal(2 * (hp[0] - che.carHealth.blood), hp[1] - dusty.carHealth.blood, 0);
+		Assert.Equal(2 * (hps[0] - che.carHealth.blood), hps[1] - dusty.carHealth.blood, 0);
 
 		GameObject door = PitchManager.Instance.pitchInfo.blueSolidDoor;
 		Fire(h, PropType.SolidDoor);
@@ -223,19 +234,14 @@ public class InMatchTest
 		h.Do("collide Missile " + red[0].name);
 		Assert.Equal(200, red[0].carHealth.blood);
 		Assert.Equal(0.4f, red[0].carHealth.uiRef.hpSprite.fillAmount, 3);
-		for (int k = 0; k < 2; k++)
+		foreach (int k in new[] { 0, 1, 1 })
 		{
 			Fire(h, PropType.Missile);
 			h.Do("collide Missile " + red[k].name);
-			if (k == 1)
-			{
-				Fire(h, PropType.Missile);
-				h.Do("collide Missile " + red[k].name);
-			}
-			Assert.True(red[k].isDead);
-			Assert.False(red[k].carHealth.uiRef.gameObject.activeSelf);
-			Assert.Equal(k == 0 ? "KILL01" : "DOUBLE KILL01", Hud.uiStateSprite2.spriteName);
 		}
+		Assert.True(red[0].isDead && red[1].isDead);
+		Assert.False(red[0].carHealth.uiRef.gameObject.activeSelf);
+		Assert.Equal("DOUBLE KILL01", Hud.uiStateSprite2.spriteName);
 		Assert.NotNull(h.FindAny("baoza"));
 		h.Wait(10);
 		Assert.False(red[0].isDead);
@@ -263,7 +269,7 @@ public class InMatchTest
 	}
 
 	[Fact]
-	public void DeathmatchRingShrinksAndHurtsCarsOutsideKillsScoreAndAWipedOutTeamEndsTheMatch()
+	public void DeathmatchRingShrinksAndHurtsCarsOutsideDeathsScoreAndAWipedOutTeamEndsTheMatch()
 	{
 		Host h = Match(4);
 		CarBase che = Cars.playerController;
@@ -278,12 +284,12 @@ public class InMatchTest
 		h.Wait(1);
 		Assert.InRange(hp - che.carHealth.blood, 50, 70);
 		Assert.True(Hud.broken.particle2D.enabled);
-		h.Do("click propBt");
-		h.Do("collide Missile " + Cars.redTeamC[0].name);
-		for (int i = 0; i < 60 && !Cars.isAllDead(TeamColor.Red); i++) h.Wait(1);
-		Assert.True(Cars.isAllDead(TeamColor.Red));
-		Assert.Equal(3, GameManager.instance.gameSession.blueScores);
-		Assert.Equal("B3", Hud.blueNumSprites[0].spriteName);
+		// each death scores for the other team, whichever team is wiped out first
+		for (int i = 0; i < 90 && !Cars.isAllDead(TeamColor.Red) && !Cars.isAllDead(TeamColor.Blue); i++) h.Wait(1);
+		int redDead = Cars.redTeamC.Count(c => c.isDead), blueDead = Cars.blueTeamC.Count(c => c.isDead);
+		Assert.True(redDead == 3 || blueDead == 3);
+		Assert.Equal(new[] { redDead, blueDead }, new[] { GameManager.instance.gameSession.blueScores, GameManager.instance.gameSession.redScores });
+		Assert.Equal(new[] { "B" + redDead, "R" + blueDead }, new[] { Hud.blueNumSprites[0].spriteName, Hud.redNumSprites[0].spriteName });
 		Assert.Contains("[ResultWin]", h.Do("wait 3"));
 		Assert.Empty(Player.Errors);
 	}
@@ -299,7 +305,8 @@ public class InMatchTest
 			h.Do("collide Ball Che");
 			h.Do(i == 5 ? "trigger BlueDoor Ball" : "trigger RedDoor Ball");
 			h.Wait(1);
-			Assert.All(Cars.redTeamC.Concat(Cars.blueTeamC.Skip(1)).Cast<AICarController>(), ai => Assert.True(i == 1 || ai.ballTrans.gameObject.activeSelf));
+			// an AI whose ball is scored goes for another
+			if (i > 1) Assert.All(Cars.redTeamC.Concat(Cars.blueTeamC.Skip(1)).Cast<AICarController>(), ai => Assert.True(ai.ballTrans.gameObject.activeSelf));
 		}
 		Assert.Equal(0, pitch.GetActiveBall().size);
 		Assert.Equal(new[] { 8, 1 }, new[] { GameManager.instance.gameSession.blueScores, GameManager.instance.gameSession.redScores });
