@@ -51,8 +51,7 @@ public class BonusTest
 	public void QuestsCountGemsSpentAndAFinishedQuestPaysOnce()
 	{
 		UnityEngine.Random.seed = 2;//the draw then holds gem quests
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		UISprite badge = host.FindAny("quesetNewSprite").GetComponent<UISprite>();
 		Assert.False(badge.enabled);
 		OpenWheel(host);
@@ -76,8 +75,7 @@ public class BonusTest
 	[Fact]
 	public void PlayerInfoShowsLevelExperienceAndTheAbilityOfEachLevelReached()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		string s = host.Do("click playerInfoBt");
 		PlayerLevelData[] levels = CSVData.instance.playerLevelData;
 		Assert.Contains("levelLabel: Lv.1\n  expLabel: 0/" + levels[0].next_exp, s);
@@ -94,8 +92,7 @@ public class BonusTest
 	[Fact]
 	public void LuckyWheelSpinCostsACoinAndPaysTheSlotItStopsOn()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		OpenWheel(host);
 		host.Do("click spinBt");
 		Assert.Equal(0, Pd.luckWheelTimes);

@@ -22,4 +22,22 @@ public static class Game
 		}
 		return Host.Start(data);
 	}
+
+	// The main menu of a save whose guide is done, its daily bonus closed.
+	public static Host Menu()
+	{
+		Host h = Start();
+		h.Do("click closeBt");
+		return h;
+	}
+
+	// Loads a story level's match as its info window's Play does.
+	public static Host Level(int level, Host h = null)
+	{
+		h = h ?? Menu();
+		GlobalData.level = level;
+		StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[level]);
+		Loading.LoadToGame();
+		return h;
+	}
 }

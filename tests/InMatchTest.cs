@@ -11,11 +11,7 @@ public class InMatchTest
 	// Starts the game and plays story level `level` as its info window's Play does, up to the kick-off.
 	static Host Match(int level)
 	{
-		Host h = Game.Start();
-		h.Do("click closeBt");
-		GlobalData.level = level;
-		StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[level]);
-		Loading.LoadToGame();
+		Host h = Game.Level(level);
 		h.Wait(11);
 		Assert.Equal(GameState.Playing, GameManager.instance.gameState);
 		return h;

@@ -8,37 +8,20 @@ public class MatchTest
 	static GameWinView View { get { return GameManager.instance.gameWin.gameView; } }
 	static CarManager Cars { get { return Singleton<CarManager>.Instance; } }
 
-	static Host Menu()
-	{
-		Host h = Game.Start();
-		h.Do("click closeBt");
-		return h;
-	}
-
-	// Loads a story level's match as its info window does.
-	static Host Level(int level, Host h = null)
-	{
-		h = h ?? Menu();
-		GlobalData.level = level;
-		StoryModeInfoWin.SetLevelGloablData(CSVData.instance.levelData[level]);
-		Loading.LoadToGame();
-		return h;
-	}
-
 	[Fact]
 	public void EachGameTypeStartsOnItsPitchWithBothTeamsItsBallsTheIntroAndTheCountdown()
 	{
 		string[] pitchNames = { "Weststeel Factory", "Weststeel Factory-SP", "Highland Arena-SP" };
 		foreach (int level in new[] { 0, 2, 4 }) // normal match on pitch 1, shot balls on pitch 3, deathmatch on pitch 4
 		{
-			Host h = Menu();
+			Host h = Game.Menu();
 			h.Do("click garageBt");
 			h.Do("click closeBt");
 			h.Do("click smallBt2");
 			h.Do("click tyre2");
 			h.Do("click buyBt");
 			float hp = ((GarageWin)Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin)).gameView.slider_yellow[0].value * GarageWin.MAX_HP;
-			Level(level, h);
+			Game.Level(level, h);
 			Assert.Contains("animLabel: " + pitchNames[level / 2], h.Do("wait 4"));
 			PitchInfo pitch = Singleton<PitchManager>.Instance.pitchInfo;
 			Assert.Equal(level == 4 ? "Pitch02(Clone)" : "Pitch01(Clone)", pitch.name);
@@ -68,7 +51,7 @@ public class MatchTest
 	[Fact]
 	public void ClockCountsDownStopsAtHalfTimeWithTheScoreAndTheSecondHalfRunsToTheEnd()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		h.Do("click storyMode");
 		h.Do("click chapter0");
 		h.Do("click level0");
@@ -102,7 +85,7 @@ public class MatchTest
 	[Fact]
 	public void GoalScoresForTheOtherTeamThenSlowMotionReplayAndKickOffAndAGoalInTheReplayDoesNotCount()
 	{
-		Host h = Level(0);
+		Host h = Game.Level(0);
 		h.Wait(12);
 		GameSession session = GameManager.instance.gameSession;
 		h.Do("collide Ball Che");
@@ -133,7 +116,7 @@ public class MatchTest
 	[Fact]
 	public void PauseStopsTheClockResumeRunsItAndQuitGoesToTheMenu()
 	{
-		Host h = Level(0);
+		Host h = Game.Level(0);
 		h.Wait(13);
 		string time = View.time.text;
 		Assert.Contains("[PauseWin]", h.Do("click pauseBt"));
@@ -156,7 +139,7 @@ public class MatchTest
 	[Fact]
 	public void ResultShowsLoseRowsAndTheRedMvpThenQuickPlayGoesToTheMenu()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		GlobalData.gameMode = GameMode.QuickPlay;
 		GlobalData.gameType = GameType.NormalMatch;
 		GlobalData.PitchIdx = 2;

@@ -10,8 +10,7 @@ public class MenuTest
 	// Starts the game, closes the daily bonus that a new save pops up, and opens the garage, closing its sale.
 	static Host Garage()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		Assert.Contains("[SaleWin]", host.Do("click garageBt"));
 		host.Do("click closeBt");
 		return host;
@@ -97,8 +96,7 @@ public class MenuTest
 	[Fact]
 	public void SalePopsInTheGarageOnceADayWithin48Hours()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		string screen = host.Do("click garageBt");
 		Assert.Contains("[SaleWin]", screen);
 		Assert.Contains("salePriceLabel: $4.99", screen);
@@ -124,8 +122,7 @@ public class MenuTest
 	[Fact]
 	public void SettingsToggleTheSavedSettingAndAchievementsPayAReachedTierOnce()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		Assert.Contains("[SettingWin]", host.Do("click settingBt"));
 		host.Do("click music");
 		host.Do("click sfx");
@@ -150,8 +147,7 @@ public class MenuTest
 	[Fact]
 	public void EscapeOnTheMainMenuAsksToExit()
 	{
-		Host host = Game.Start();
-		host.Do("click closeBt");
+		Host host = Game.Menu();
 		Assert.Contains("[ExitWin]", host.Do("key escape"));
 		Assert.DoesNotContain("[ExitWin]", host.Do("click noBt"));
 		host.Do("key escape");

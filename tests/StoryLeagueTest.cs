@@ -8,14 +8,6 @@ public class StoryLeagueTest
 {
 	static PlayerData Data { get { return Singleton<GameDataManager>.Instance.playerData; } }
 
-	// The main menu of a new save whose guide is done, its daily bonus closed.
-	static Host Menu()
-	{
-		Host h = Game.Start();
-		h.Do("click closeBt");
-		return h;
-	}
-
 	// Plays the match that has just been loaded as the host can: the player's car (Che) touches the ball first and
 	// into the red door `goals` times, the clock runs through both halves, and ResultWin's next is clicked.
 	static string Play(Host h, int goals)
@@ -37,7 +29,7 @@ public class StoryLeagueTest
 	[Fact]
 	public void StoryLevelIsPlayedThroughLoadingAndItsStarsAndUnlockAreSaved()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		Assert.Contains("titleTxt: The Black God", h.Do("click storyMode"));
 		string s = h.Do("click chapter0");
 		Assert.Contains("title: LEVEL 5", s);
@@ -86,7 +78,7 @@ public class StoryLeagueTest
 	[Fact]
 	public void ChapterBoxOpensAtFifteenStarsAndPaysOnce()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		h.Do("click storyMode");
 		h.Do("click chapter0");
 		Assert.StartsWith("no clickable object", h.Do("click claim"));
@@ -111,7 +103,7 @@ public class StoryLeagueTest
 	[Fact]
 	public void LeagueCupIsDrawnPlayedWonAndPaidOnceOrLost()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		h.Do("click leagueBt");
 		Assert.Contains("name: Revolutionary", h.Do("click menuButton0"));
 		int[] drawn = Teams(Data.normalMatchCup);
@@ -163,7 +155,7 @@ public class StoryLeagueTest
 	[Fact]
 	public void LoadingSavesThenLoadsTheNextSceneWithItsBarFollowing()
 	{
-		Host h = Menu();
+		Host h = Game.Menu();
 		h.Do("click storyMode");
 		h.Do("click chapter0");
 		h.Do("click level0");
