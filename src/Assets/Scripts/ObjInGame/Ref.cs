@@ -1,36 +1,16 @@
 using UnityEngine;
 
-// A car's flag: hovers over its car in the team's colour, its bar showing the car's HP. Hidden until CarUIFlag hands it to a car.
-public class Ref : MonoBehaviour
+// A car's flag: hovers over its car like a TargetArrow, in the team's colour, facing the camera, its bar showing the car's HP. Hidden until CarUIFlag hands it to a car.
+public class Ref : TargetArrow
 {
 	public UISprite flagSprite;
 	public UISprite hpSprite;
 
-	internal Transform target;
-	private float offsetY;
-	private Transform mTransform;
-
-	void Awake()
-	{
-		mTransform = transform;
-		if (target == null) {
-			SetVisible(false);
-		}
-	}
-
 	public void Show(Transform t, TeamColor color, float offset)
 	{
-		target = t;
-		offsetY = offset;
 		flagSprite.color = color == TeamColor.Blue ? new Color(0.2f, 0.5f, 1f, 1f) : Color.red;
 		SetProgress(1);
-		SetVisible(true);
-		LateUpdate();
-	}
-
-	public void SetVisible(bool visible)
-	{
-		gameObject.SetActiveRecursively(visible);
+		Show(t, offset);
 	}
 
 	public void SetProgress(float hp)
@@ -38,12 +18,11 @@ public class Ref : MonoBehaviour
 		hpSprite.fillAmount = hp;
 	}
 
-	void LateUpdate()
+	protected override void LateUpdate()
 	{
-		if (target == null) {
-			return;
+		base.LateUpdate();
+		if (target != null) {
+			mTransform.rotation = Camera.main.transform.rotation;
 		}
-		mTransform.position = target.position + Vector3.up * offsetY;
-		mTransform.rotation = Camera.main.transform.rotation;
 	}
 }

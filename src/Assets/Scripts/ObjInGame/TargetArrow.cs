@@ -3,9 +3,9 @@ using UnityEngine;
 // The arrow over what the ball camera looks at (an enemy car, a ball): hovers above it, pointing down at it.
 public class TargetArrow : MonoBehaviour
 {
-	private Transform target;
+	internal Transform target;
 	private float offsetY;
-	private Transform mTransform;
+	protected Transform mTransform;
 
 	void Awake()
 	{
@@ -28,7 +28,7 @@ public class TargetArrow : MonoBehaviour
 		gameObject.SetActiveRecursively(visible);
 	}
 
-	void LateUpdate()
+	protected virtual void LateUpdate()
 	{
 		if (target == null) {
 			return;
