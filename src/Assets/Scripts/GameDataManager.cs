@@ -37,7 +37,10 @@ public class GameDataManager : Singleton<GameDataManager> {
 		playerData.hasBoughtWeapon[0] = true;
 		playerData.coin = 2000;
 		playerData.gem = 0;
-		for(int i = 0; i < 7; i++){ playerData.normalMatchCup[i] = new MatchInfo(); playerData.deathCup[i] = new MatchInfo(); }
+		for(int i = 0; i < 7; i++){
+			playerData.normalMatchCup[i] = new MatchInfo();
+			playerData.deathCup[i] = new MatchInfo();
+		}
 	}
 	
 	public static Void_Int_Delegate onCoinNumChange;

@@ -19,7 +19,12 @@ public class ChampionShipView : WindowView {
 		base.Show ();
 		reward.gameObject.SetActiveRecursively(false);
 		reset.gameObject.SetActiveRecursively(false);
-		for (int i = 8; i < 14; i++) teams[i].logo.enabled = teams[i].name.enabled = scoresLable[i].enabled = lineSprites[i % 2].enabled = true;
+		for (int i = 8; i < 14; i++) {
+			lineSprites[i % 2].enabled = true;
+			scoresLable[i].enabled = true;
+			teams[i].name.enabled = true;
+			teams[i].logo.enabled = true;
+		}
 	}
 }
 

@@ -61,11 +61,23 @@ public class CSVData : MonoBehaviour {
     void Awake()
     {
         instance = this;
-        levelData = LevelData.LoadData(); levelMissionData = LevelMissionData.LoadData(); chapterData = ChapterData.LoadData();
-        achievementData = AchievementData.LoadData(); achievementTypeData = AchievementTypeData.LoadData();
-        questTypeData = QuestTypeData.LoadData(); questDailyData = QuestDailyData.LoadData(); questWeeklyData = QuestWeeklyData.LoadData();
-        carItemData = CarItemData.LoadData(); decorData = DecorData.LoadData(); tyreData = TyreData.LoadData(); rocketData = RocketData.LoadData();
-        weaponData = WeaponData.LoadData(); instrumentData = InstrumentData.LoadData(); luckyWheelData = LuckyWheelData.LoadData();
-        teamMemberData = TeamMemberData.LoadData(); fireData = FireData.LoadData(); playerLevelData = PlayerLevelData.LoadData();
+        levelData = LevelData.LoadData();
+        levelMissionData = LevelMissionData.LoadData();
+        chapterData = ChapterData.LoadData();
+        achievementData = AchievementData.LoadData();
+        achievementTypeData = AchievementTypeData.LoadData();
+        questTypeData = QuestTypeData.LoadData();
+        questDailyData = QuestDailyData.LoadData();
+        questWeeklyData = QuestWeeklyData.LoadData();
+        carItemData = CarItemData.LoadData();
+        decorData = DecorData.LoadData();
+        tyreData = TyreData.LoadData();
+        rocketData = RocketData.LoadData();
+        weaponData = WeaponData.LoadData();
+        instrumentData = InstrumentData.LoadData();
+        luckyWheelData = LuckyWheelData.LoadData();
+        teamMemberData = TeamMemberData.LoadData();
+        fireData = FireData.LoadData();
+        playerLevelData = PlayerLevelData.LoadData();
     }
 }
