@@ -128,6 +128,15 @@ public class Host
 		}
 	}
 
+	// The app left and then closed, as on a phone: the pause, then the quit that destroys the world at the end of its frame.
+	public void Close()
+	{
+		foreach (GameObject go in Player.Objects())
+			go.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
+		Application.Quit();
+		Wait(Player.FrameTime);
+	}
+
 	static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
@@ -145,16 +154,31 @@ public class Host
 		return p != null ? p.depth : int.MinValue;
 	}
 
+	static bool Visible(GameObject go)
+	{
+		UIWidget w = go.GetComponent<UIWidget>();
+		return w == null || (w.enabled && w.alpha > 0.001f);
+	}
+
+	// A dialog's background: a collider as large as the screen takes the taps aimed at lower panels.
+	static bool Covers(GameObject go)
+	{
+		BoxCollider c = go.GetComponent<BoxCollider>();
+		return c != null && c.enabled && c.size.x >= UnityEngine.Screen.width && c.size.y >= UnityEngine.Screen.height && Visible(go);
+	}
+
 	// The active object of that name that NGUI's camera would hit: the topmost panel first, its collider and widget
-	// enabled, and inside the topmost window showing (a window on top covers those below it).
+	// enabled, inside the topmost window showing (a window on top covers those below it), and on no panel lower than
+	// a screen-covering collider.
 	public GameObject Find(string name)
 	{
 		WindowView top = Player.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<WindowView>())
 			.OrderByDescending(v => PanelDepth(v.gameObject)).FirstOrDefault();
+		int cover = Player.Objects().Where(go => go.activeInHierarchy && Covers(go)).Select(PanelDepth).DefaultIfEmpty(int.MinValue).Max();
 		return Player.Objects()
-			.Where(go => go.activeInHierarchy && Named(go, name))
+			.Where(go => go.activeInHierarchy && Named(go, name) && PanelDepth(go) >= cover)
 			.Where(go => { Collider c = go.GetComponent<Collider>(); return c == null || c.enabled; })
-			.Where(go => { UIWidget w = go.GetComponent<UIWidget>(); return w == null || (w.enabled && w.alpha > 0.001f); })
+			.Where(Visible)
 			.Where(go => { WindowView v = NGUITools.FindInParents<WindowView>(go); return v == null || v == top; })
 			.OrderByDescending(PanelDepth).FirstOrDefault();
 	}

@@ -15,5 +15,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			Console.WriteLine(host.Do(line));
 		}
+		if (!host.Quit)
+			host.Close();
 	}
 }
