@@ -194,7 +194,7 @@ public class Host
 		StringBuilder sb = new StringBuilder();
 		var groups = Player.Objects().Where(go => go.activeInHierarchy)
 			.SelectMany(go => go.GetComponents<UILabel>())
-			.Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
+			.Where(l => l.enabled && l.alpha > 0.001f && !string.IsNullOrEmpty(l.text))
 			.GroupBy(l => { WindowView v = NGUITools.FindInParents<WindowView>(l.gameObject); return v != null ? v.gameObject : l.transform.root.gameObject; })
 			.OrderBy(g => PanelDepth(g.Key));
 		foreach (WindowView v in Player.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<WindowView>())

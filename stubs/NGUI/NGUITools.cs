@@ -69,19 +69,24 @@ public static class RealTime
 	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }
 
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	Callback mCallback;
 	public bool oneShot;
+	public MonoBehaviour target; // one set in a prefab: the method of that name on the target's object
+	public string methodName;
 
+	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
 
 	public bool Execute()
 	{
-		if (mCallback == null) return false;
-		mCallback();
+		if (mCallback != null) mCallback();
+		else if (target != null) target.SendMessage(methodName);
+		else return false;
 		return true;
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Racing Game Kit's RGKCar_Engine: turns throttle, brake, handbrake and steer into the car's speed and heading each fixed step.
+// Stand-in for Racing Game Kit's RGKCar_Engine: turns throttle, brake, handbrake and steer into the car's speed and heading each fixed step, while the car's wheels show.
 using UnityEngine;
 
 public class RGKCar_Engine : MonoBehaviour {
@@ -44,15 +44,16 @@ public class RGKCar_Engine : MonoBehaviour {
 		Vector3 side = vel - fwd * v;
 		side.y = 0;
 		float limit = setup.EngineData.LimitSpeedTo / 3.6f;
-		float back = Mathf.Max(brake, -throttle);
-		bool drive = CurrentGear >= 2;
+		bool wheels = setup.wheelsVisible; // a dead car's wheels are hidden: they carry no drive or steering
+		float back = wheels ? Mathf.Max(brake, -throttle) : 0;
+		bool drive = CurrentGear >= 2 && wheels;
 		if (back > 0 && v > 0.5f) v = Toward(v, 0, brakeDeceleration * back * dt);
 		else if (back > 0 && drive) v = Mathf.Max(v - acceleration * back * dt, Mathf.Min(v, -reverseLimitKM / 3.6f));
 		else if (throttle > 0 && drive) { if (v < limit) v = Mathf.Min(v + acceleration * throttle * dt, limit); }
 		else v = Toward(v, 0, rollDeceleration * dt);
 		if (handbrake > 0) v = Toward(v, 0, handbrakeDeceleration * handbrake * dt);
 		if (v > limit) v = Mathf.Max(limit, Mathf.Min(v - overLimitDeceleration * dt, Mathf.Max(limit, setup.EngineData.LimitNoSpeedTo / 3.6f)));
-		float yaw = steer * setup.WheelData.MaxSteeringAngle * steerRate * Mathf.Clamp(v / 8, -1, 1) * dt;
+		float yaw = (wheels ? steer : 0) * setup.WheelData.MaxSteeringAngle * steerRate * Mathf.Clamp(v / 8, -1, 1) * dt;
 		if (yaw != 0) {
 			transform.Rotate(Vector3.up, yaw);
 			fwd = transform.forward;

@@ -1,4 +1,4 @@
-// Stand-in for Racing Game Kit's RGKCar_Setup with this game's additions: the car's tuning, its stats from the CSV tables, its plain FX state and the crash hook that hands a car-to-car collision to CarBase.OnHit.
+// Stand-in for Racing Game Kit's RGKCar_Setup with this game's additions: the car's tuning, its stats from the CSV tables (the player's max N2O with its level's perk), its plain FX state and the crash hook that hands a car-to-car collision to CarBase.OnHit.
 using System;
 using UnityEngine;
 
@@ -55,6 +55,8 @@ public class RGKCar_Setup : MonoBehaviour {
 
 	public void SetUpCar (int wheel, int vent, int decor, bool isPlayer) {
 		SetStats(wheel, vent, decor);
+		// the player's car gets its level's max N2O (the level's row as CarManager.InitPlayerCar reads it)
+		if (isPlayer) maxFuel += CSVData.instance.GetPlayerLevelData(Singleton<GameDataManager>.Instance.playerData.playerLevel).GetMaxFuel();
 		SetCenterOfMass();
 		SetEngineFire();
 	}
