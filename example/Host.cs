@@ -154,10 +154,15 @@ public class Host
 		return p != null ? p.depth : int.MinValue;
 	}
 
+	static bool Shows(UIWidget w)
+	{
+		return w.enabled && w.alpha > 0.001f;
+	}
+
 	static bool Visible(GameObject go)
 	{
 		UIWidget w = go.GetComponent<UIWidget>();
-		return w == null || (w.enabled && w.alpha > 0.001f);
+		return w == null || Shows(w);
 	}
 
 	// A dialog's background: a collider as large as the screen takes the taps aimed at lower panels.
@@ -194,7 +199,7 @@ public class Host
 		StringBuilder sb = new StringBuilder();
 		var groups = Player.Objects().Where(go => go.activeInHierarchy)
 			.SelectMany(go => go.GetComponents<UILabel>())
-			.Where(l => l.enabled && l.alpha > 0.001f && !string.IsNullOrEmpty(l.text))
+			.Where(l => Shows(l) && !string.IsNullOrEmpty(l.text))
 			.GroupBy(l => { WindowView v = NGUITools.FindInParents<WindowView>(l.gameObject); return v != null ? v.gameObject : l.transform.root.gameObject; })
 			.OrderBy(g => PanelDepth(g.Key));
 		foreach (WindowView v in Player.Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<WindowView>())
