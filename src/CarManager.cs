@@ -541,19 +541,19 @@ public class CarManager : Singleton<CarManager>
 
 	#region Debug
 	public void ChangeCar() {
-		Singleton<GameDataManager>.Instance.playerData.carID = (playerIdx + 1) % 8;
+		Singleton<GameDataManager>.Instance.playerData.carID = (Singleton<GameDataManager>.Instance.playerData.carID + 1) % 8;
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	#endregion Debug
 
 	public bool IsCarNearPos(Vector3 pos) {
-		for (int i = 0; i < redTeam.Length; i++) {
-			if (redTeamC[i] && !redTeamC[i].isDead) {
+		for (int i = 0; i < Mathf.Max(redTeam.Length, blueTeam.Length); i++) {
+			if (i < redTeam.Length && redTeamC[i] && !redTeamC[i].isDead) {
 				if ((redTeam[i].position - pos).sqrMagnitude < 16) {
 					return true;
 				}
 			}
-			if (blueTeamC[i] && !blueTeamC[i].isDead) {
+			if (i < blueTeam.Length && blueTeamC[i] && !blueTeamC[i].isDead) {
 				if ((blueTeam[i].position - pos).sqrMagnitude < 16) {
 					return true;
 				}

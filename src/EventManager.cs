@@ -44,8 +44,8 @@ public class EventManager : Singleton<EventManager>
 	public void SendEvent(GameEvent e) {
 		List<EventDelegate> list;
 		if (dict.TryGetValue((int)e, out list)) {
-			for (int i = 0, c = list.Count; i < c; i++) {
-				list[i].Invoke();
+			foreach (EventDelegate doing in list.ToArray()) {
+				doing.Invoke();
 			}
 		}
 	}

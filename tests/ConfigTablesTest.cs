@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -21,6 +22,12 @@ public class ConfigTablesTest
 		Assert.Equal(Rows("quest-weekly"), d.questWeeklyData.Length);
 		Assert.Equal(Rows("equip_car"), d.carItemData.Length);
 		Assert.Equal(File.ReadAllLines("Assets/csv/chapter.csv")[1].Split(',')[0], d.chapterData[0].title);
+
+		// a phone set to a language that writes decimals with a comma reads the same numbers
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Assert.Equal(0.9f, ChapterData.LoadData()[0].color_r); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -30,5 +37,11 @@ public class ConfigTablesTest
 			CSVReader.AddNewDataLine("a,\"1,2\",,\"say \"\"hi\"\"\",b"));
 		Assert.Equal(new[] { 1, 2 }, CSVReader.StringToInts("1,2"));
 		Assert.Throws<System.Exception>(() => CSVReader.AddNewDataLine("a,\"open,b"));
+
+		// a row with more cells than its header keeps the cells that have a column
+		string file = Path.Combine(Path.GetTempPath(), "carsoccer-" + System.Guid.NewGuid().ToString("N") + ".csv");
+		File.WriteAllText(file, "title,gold\nRookie Road,3,\n");
+		ChapterData row = (ChapterData)CSVReader.GetObects(typeof(ChapterData), file).GetValue(0);
+		Assert.Equal(3, row.gold);
 	}
 }

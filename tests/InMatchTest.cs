@@ -89,6 +89,9 @@ public class InMatchTest
 			float[] off = { blueKeeper.mTransform.position.z + 95, redKeeper.mTransform.position.z - 95 };
 			for (int k = 0; k < 2; k++)
 			{
+				// a keeper that has reached its door (target speed 0) gives no throttle
+				AICarController keeper = k == 0 ? blueKeeper : redKeeper;
+				if (keeper.targetSpeed < 0.1f) Assert.Equal(0f, keeper.throttleInput);
 				line[k] = Mathf.Min(line[k], Mathf.Abs(off[k]));
 				if (i >= 20) Assert.True(Mathf.Abs(off[k]) < 20);
 				if (reached[k] || Dist(attackers[k].mTransform, ball) > 3) continue;

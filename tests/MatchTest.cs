@@ -88,8 +88,15 @@ public class MatchTest
 		Host h = Game.Level(0);
 		h.Wait(12);
 		GameSession session = GameManager.instance.gameSession;
+		// a goal listener that unregisters itself: it and the one after it each hear the goal once
+		int heard = 0;
+		EventManager.EventDelegate once = null;
+		once = () => { heard++; EventManager.Instance.UnregisterListener(GameEvent.Game_Goal, once); };
+		EventManager.Instance.RegisterListener(GameEvent.Game_Goal, once);
+		EventManager.Instance.RegisterListener(GameEvent.Game_Goal, () => heard += 10);
 		h.Do("collide Ball Che");
 		h.Do("trigger RedDoor Ball");
+		Assert.Equal(11, heard);
 		Assert.Equal("B1", View.blueNumSprites[0].spriteName);
 		Assert.Equal("R0", View.redNumSprites[0].spriteName);
 		Assert.Equal("GOAL01", View.uiStateSprite2.spriteName);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,11 @@ public class MenuTest
 		Assert.Contains("coinTxt: 500", host.Do("click closeBt"));
 		Assert.True(Data.hasBoughtWheel[2]);
 		Assert.Empty(Player.Errors);
+
+		// a file that holds something other than the game's save is refused, not built
+		string other = Application.persistentDataPath + "/other";
+		DataHelper.Save(new System.Collections.Hashtable(), other);
+		Assert.Throws<System.Runtime.Serialization.SerializationException>(() => DataHelper.Load(other));
 	}
 
 	[Fact]
@@ -74,6 +80,17 @@ public class MenuTest
 		Assert.Contains("ownBt: Equip", host.Do("click car0"));
 		Assert.Contains("equipBt: Equipped", host.Do("click ownBt"));
 		Assert.Equal(0, Data.carID);
+
+		// each item bought keeps its own got-flag: the last decor and the second weapon too
+		Platform.Instance.OnPurchaseSuccess("gold_1999");
+		host.Do("click smallBt3");
+		host.Do("click decor10");
+		host.Do("click buyBt");
+		host.Do("click smallBt5");
+		host.Do("click weapon1");
+		host.Do("click buyBt");
+		Assert.True(Data.hasBoughtOrnament[10] && Data.hasBoughtWeapon[1]);
+		Assert.Equal(3, Data.HasGetWheelItem.Count(b => b));
 		Assert.Empty(Player.Errors);
 	}
 

@@ -40,7 +40,7 @@ public class RGKCar_Setup : MonoBehaviour {
 		TyreData t = d.tyreData[wheel - 1];
 		int hp = c.hp + r.hp + t.hp, speed = c.speed + r.speed + t.speed;
 		int fuel = c.max_fuel + r.max_fuel + t.max_fuel, startFuel = c.s_fuel + r.s_fuel + t.s_fuel;
-		if (decor - 1 >= 1) {
+		if (decor - 1 >= 0) {
 			DecorData o = d.decorData[decor - 1];
 			hp += o.hp;
 			speed += o.speed;

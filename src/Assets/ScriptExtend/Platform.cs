@@ -501,6 +501,7 @@ public class Platform : MonoBehaviour
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         string imagePath = Application.persistentDataPath + "/" + DateTime.Now.ToFileTime() + ".png";
 

@@ -300,6 +300,7 @@ public class AICarController : CarBase
         if (targetSpeed < 0.1f)
         {
             steerInput = throttleInput = 0.0f;
+            return;
         }
 
         Vector2 carToTarget = (targetPos - carPos2D).normalized;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Reflection;
+using System.Globalization;
 using UnityEngine;
 
 public class CSVReader
@@ -37,7 +38,7 @@ public class CSVReader
 		{
 			fields = AddNewDataLine(lines[l].Trim());
 			array.SetValue(t.Assembly.CreateInstance(t.Name), l-1);
-            for (int i = 0; i < fields.Length; ++i)
+            for (int i = 0; i < fields.Length && i < fieldInfo.Length; ++i)
             {
                 if(fieldInfo[i] != null)
 				    SetValue(fieldInfo[i], array.GetValue(l - 1), fields[i].Trim());
@@ -63,7 +64,7 @@ public class CSVReader
 		
 		float[] outvalue = new float[strs.Length];
 		for (int i = 0; i < strs.Length; ++i) {
-			outvalue[i] = float.Parse(strs[i]);
+			outvalue[i] = float.Parse(strs[i], CultureInfo.InvariantCulture);
 		}
 		return outvalue;
 	}
@@ -80,7 +81,7 @@ public class CSVReader
 			if( string.IsNullOrEmpty(value) )
 				f.SetValue (ob, (float)0);
 			else
-				f.SetValue (ob, float.Parse (value));
+				f.SetValue (ob, float.Parse (value, CultureInfo.InvariantCulture));
 		}
 		else if (f.FieldType == typeof(int[])) {	// int[]
 			if( string.IsNullOrEmpty(value) )
@@ -241,7 +242,7 @@ public class CSVReader
                 throw new System.Exception("数据引号无法匹配" + fileCellData);
             }
         }
-        else if (fileCellData.Length > 2 && fileCellData[0] == '"')
+        else if (fileCellData.Length >= 2 && fileCellData[0] == '"')
         {
             fileCellData = fileCellData.Substring(1, fileCellData.Length - 2).Replace("\"\"", "\"");
         }

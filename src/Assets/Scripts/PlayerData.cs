@@ -117,7 +117,7 @@ public class PlayerData
 			return ;
 		
 		Platform.FlurryLogEventMap("Garage", "tyre", idx.ToString());
-		HasGetWheelItem[idx + 5] = true;
+		HasGetWheelItem[idx + 7] = true;
 		hasBoughtWheel[idx] = true;
 		tyreGet ++;
 	}
@@ -128,7 +128,7 @@ public class PlayerData
 			return ;
 		
 		Platform.FlurryLogEventMap("Garage", "rocket", idx.ToString());
-		HasGetWheelItem[idx + 10] = true;
+		HasGetWheelItem[idx + 14] = true;
 		hasBoughtVent[idx] = true;
 		rocketGet ++;
 	}
@@ -139,7 +139,7 @@ public class PlayerData
 			return ;
 		
 		Platform.FlurryLogEventMap("Garage", "decor", idx.ToString());
-		HasGetWheelItem[idx + 16] = true;
+		HasGetWheelItem[idx + 21] = true;
 		hasBoughtOrnament[idx] = true;
 		orGet ++;
 	}
@@ -150,7 +150,7 @@ public class PlayerData
 			return;
 
 		Platform.FlurryLogEventMap("Garage","weapon",(idx + 1).ToString());
-		HasGetWheelItem[idx + 25] = true;
+		HasGetWheelItem[idx + 32] = true;
 		hasBoughtWeapon[idx] = true;
 		weaponGet ++;
 	}

@@ -8,7 +8,7 @@ public class ShowFPS : MonoBehaviour {
 	private int frames = 0;
 	private float updateInterval = 1;
  
-	void Start() {
+	void OnEnable() {
 		if(!gui) {
 			GameObject go = new GameObject("FPS_Display");
 			go.AddComponent (typeof (GUIText));

@@ -6,7 +6,7 @@ public class TestCenterOfMass : MonoBehaviour
 
 	void Start () 
 	{
-		this.rigidbody.centerOfMass = t.position;
+		this.rigidbody.centerOfMass = transform.InverseTransformPoint(t.position);
 
 	}
 

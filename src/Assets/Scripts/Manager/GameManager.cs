@@ -23,6 +23,7 @@ public class GameManager : MonoBehaviour {
 		}else{
 			Debug.Log("there is a GameManager!");
 			Destroy(gameObject);
+			return;
 		}
 		if(QualityManager.CurrentQuality == Quality.Low){
 			if(GlobalData.BlueTeamMember == 3){

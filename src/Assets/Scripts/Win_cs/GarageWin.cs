@@ -490,7 +490,7 @@ public class GarageWin : WindowBase
 		int hp = CSVData.instance.carItemData[carIdx].hp;
 		hp += CSVData.instance.rocketData[ventIdx].hp;
 		hp += CSVData.instance.tyreData[tyreIdx].hp;
-		if (orIdx >= 1)
+		if (orIdx >= 0)
 		{
 			hp += CSVData.instance.decorData[orIdx].hp;
 		}
@@ -498,7 +498,7 @@ public class GarageWin : WindowBase
 		int v = CSVData.instance.carItemData[carIdx].speed;
 		v += CSVData.instance.rocketData[ventIdx].speed;
 		v += CSVData.instance.tyreData[tyreIdx].speed;
-		if (orIdx >= 1)
+		if (orIdx >= 0)
 		{
 			v += CSVData.instance.decorData[orIdx].speed;
 		}
@@ -506,7 +506,7 @@ public class GarageWin : WindowBase
 		int n2o = CSVData.instance.carItemData[carIdx].max_fuel;
 		n2o += CSVData.instance.rocketData[ventIdx].max_fuel;
 		n2o += CSVData.instance.tyreData[tyreIdx].max_fuel;
-		if (orIdx >= 1)
+		if (orIdx >= 0)
 		{
 			n2o += CSVData.instance.decorData[orIdx].max_fuel;
 		}
@@ -576,13 +576,13 @@ public class GarageWin : WindowBase
 			}
 			else if (playerId >= 0)
 			{
-				float boostHp = CSVData.instance.decorData[selectId].hp - CSVData.instance.decorData[playerId].hp;
+				float boostHp = (selectId >= 0 ? CSVData.instance.decorData[selectId].hp : 0) - CSVData.instance.decorData[playerId].hp;
 				gameView.SetSlider(0,currentHP / MAX_HP,boostHp / MAX_HP);
 				
-				float boostV = CSVData.instance.decorData[selectId].speed - CSVData.instance.decorData[playerId].speed;
+				float boostV = (selectId >= 0 ? CSVData.instance.decorData[selectId].speed : 0) - CSVData.instance.decorData[playerId].speed;
 				gameView.SetSlider(1,currentV / MAX_V,boostV / MAX_V);
 				
-				float boostN2o = CSVData.instance.decorData[selectId].max_fuel - CSVData.instance.decorData[playerId].max_fuel;
+				float boostN2o = (selectId >= 0 ? CSVData.instance.decorData[selectId].max_fuel : 0) - CSVData.instance.decorData[playerId].max_fuel;
 				gameView.SetSlider(2,currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
 			}
 			else

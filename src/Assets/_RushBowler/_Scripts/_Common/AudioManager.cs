@@ -281,7 +281,7 @@ public class AudioManager : Singleton<AudioManager>
         if (ballHit == null) ballHit = LoadSfx("Audio/gameplay_hitball_2");
         if (gameOver == null) gameOver = LoadSfx("Audio/gameplay_overhooter");
         if (score == null) score = LoadSfx("Audio/gameplay_scorehooter");
-        if (cheer == null) cheer = LoadSfx("Auido/gameplay_cheer");
+        if (cheer == null) cheer = LoadSfx("Audio/gameplay_cheer");
         if (boost == null) boost = LoadSfx("Audio/gameplay_speedup");
         if (stars == null)
         {
