@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the daily bonus, the quests, the player info and the lucky wheel, played through the host.
+// The daily bonus, the quests, the player info and the lucky wheel, played through the host.
 public class BonusTest
 {
 	static PlayerData Pd { get { return GameDataManager.Instance.playerData; } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the host closes the game as a phone does when its input ends, and a dialog's background takes the taps under it.
+// The host closes the game as a phone does when its input ends, and a dialog's background takes the taps under it.
 public class HostTest
 {
 	static PlayerData Data { get { return Singleton<GameDataManager>.Instance.playerData; } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: in the match: driving, boost and camera, the AI, props, health, deathmatch and shoot-balls.
+// In the match: driving, boost and camera, the AI, props, health, deathmatch and shoot-balls.
 public class InMatchTest
 {
 	static CarManager Cars { get { return Singleton<CarManager>.Instance; } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 13: the max-N2O level perk, a dead car standing still, the time-stop number, the team choice's intro.
+// The max-N2O level perk, a dead car standing still, the time-stop number, the team choice's intro.
 public class MatchMendsTest
 {
 	static CarManager Cars { get { return Singleton<CarManager>.Instance; } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: a match runs: the start of each game type, the clock and halves, goals, pause and the result.
+// A match runs: the start of each game type, the clock and halves, goals, pause and the result.
 public class MatchTest
 {
 	static GameWinView View { get { return GameManager.instance.gameWin.gameView; } }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the game starts; the main menu, the garage, the shop, the sale, settings and achievements, exit.
+// The game starts; the main menu, the garage, the shop, the sale, settings and achievements, exit.
 public class MenuTest
 {
 	static PlayerData Data { get { return Singleton<GameDataManager>.Instance.playerData; } }

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: story mode and the league, through the loading scene into a match and back.
+// Story mode and the league, through the loading scene into a match and back.
 public class StoryLeagueTest
 {
 	static PlayerData Data { get { return Singleton<GameDataManager>.Instance.playerData; } }
