@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // The max-N2O level perk, a dead car standing still, the time-stop number, the team choice's intro.
-public class MatchMendsTest
+public class MatchDetailsTest
 {
 	static CarManager Cars { get { return Singleton<CarManager>.Instance; } }
 
