@@ -11,7 +11,7 @@ public class EventManager : Singleton<EventManager>
 	#endregion public member
 
 	void Awake() {
-		for (int i = 0, c = 13; i < c; i++) {
+		for (int i = 0, c = (int)GameEvent.EventCount; i < c; i++) {
 			dict[i] = new List<EventDelegate>(4);
 		}
 		eventData = new GlobalEventData();

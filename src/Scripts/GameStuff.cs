@@ -15,13 +15,13 @@ public class MathTools {
 
 
         for (int i = 0; i <= 40; i++) {
-            side2k[i] = RGKCar_Wheel.CalcLateralForce(2000, (float)i * 0.017453292f);
-            side4k[i] = RGKCar_Wheel.CalcLateralForce(4000, (float)i * 0.017453292f);
-            side6k[i] = RGKCar_Wheel.CalcLateralForce(6000, (float)i * 0.017453292f);
+            side2k[i] = RGKCar_Wheel.CalcLateralForce(2000, i * Mathf.Deg2Rad);
+            side4k[i] = RGKCar_Wheel.CalcLateralForce(4000, i * Mathf.Deg2Rad);
+            side6k[i] = RGKCar_Wheel.CalcLateralForce(6000, i * Mathf.Deg2Rad);
         }
 
         for (int i = 0; i <= 100; i++) {
-            lon[i] = RGKCar_Wheel.CalcLongitudinalForce(4000, (float)i * 0.01f);
+            lon[i] = RGKCar_Wheel.CalcLongitudinalForce(4000, i * 0.01f);
         }
     }
 

@@ -37,7 +37,7 @@ public class PropsSystem : Singleton<PropsSystem>
 	
 	public string GetSpriteName (PropType type)
 	{
-		return propsSpriteName[(int)type - 3];
+		return propsSpriteName[(int)type - (int)PropType.Shield];
 	}
 	
 	public void DestoryProp (GameObject go)
@@ -120,13 +120,13 @@ public class PropsSystem : Singleton<PropsSystem>
 				break;
 			}
 		}
-		return (PropType)(propIdx + 3);
+		return (PropType)(propIdx + (int)PropType.Shield);
 	}
 	
 	public Transform GetPropBox (PropType type)
 	{
 		string[] names = new string[]{"Prop_Shield", "Prop_Missile", "Prop_Ice", "Prop_Wave", "Prop_Spike", "Prop_Claw", "Prop_SeekMissile", "Prop_Mine", "Prop_SolidDoor", "Prop_TimeStop"};
-		int idx = (int)type - 3;
+		int idx = (int)type - (int)PropType.Shield;
 		return PoolManager.Pools["PropBox"].Spawn(names[idx]);
 	}
 	

@@ -211,9 +211,8 @@ public class GameWinView : WindowView {
 
     public void ShowUIState(GameStateEvent e)
     {
-        int t = (int)e;
         UISprite sprite = null;
-        if (t <= 2)
+        if (e <= GameStateEvent.Three)
         {
             sprite = uiStateSprite;
         }

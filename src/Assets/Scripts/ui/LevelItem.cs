@@ -35,8 +35,8 @@ public class LevelItem : MonoBehaviour {
 			EnableButton();
 			ShowStar(playerData.levelStar[pLevel]);
 
-			if(playerData.currentLevel == pLevel && pLevel % 5 > 2
-				|| pLevel < playerData.currentLevel && pLevel %5 == 4) {
+			if(playerData.currentLevel == pLevel && pLevel % GlobalData.LevelsPerChapter > 2
+				|| pLevel < playerData.currentLevel && pLevel % GlobalData.LevelsPerChapter == 4) {
 				//正好滑动到最后一段关卡，移动到中心
 				MoveToCenter();
 			}

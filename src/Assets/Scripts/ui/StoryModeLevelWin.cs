@@ -99,7 +99,7 @@ public class StoryModeLevelWin : WindowBase
 		int chapterIdx = StoryModeLevelWin.chapterIdx;
 		
 		for (int i = 0; i < gameView.levelItems.Length; i++) {
-			gameView.levelItems[i].Init (chapterIdx * 5 + i);
+			gameView.levelItems[i].Init (chapterIdx * GlobalData.LevelsPerChapter + i);
 		}
 		
 		if (chapterIdx == 0 || chapterIdx == 9) {
