@@ -73,7 +73,7 @@ public class CSVReader
 	{
 		if (f.FieldType == typeof(int)) {
 			if( string.IsNullOrEmpty(value) )
-				f.SetValue (ob, (int)0);
+				f.SetValue (ob, 0);
 			else
 				f.SetValue (ob, int.Parse (value));
 		}

@@ -45,7 +45,7 @@ public class JoystickController : MonoBehaviour
         for (int fi = 0; fi < touchCount; fi++)
         {
             Touch touch = Input.touches[fi];
-            if (_lastFingerId == -1 && _guiTexture.HitTest((Vector3)touch.position))
+            if (_lastFingerId == -1 && _guiTexture.HitTest(touch.position))
             {
 				_lastFingerId = touch.fingerId;
 			}

@@ -209,7 +209,7 @@ public class GameWin : WindowBase
 
     public void OnBoostValueChange(float playerBoostNum)
     {
-        lastBoostNum = (float)playerBoostNum;
+        lastBoostNum = playerBoostNum;
         if (!gameView.mainView.active)
         {
             return;

@@ -48,9 +48,7 @@ public class QualityManager{
 			
 		Quality memq = GetMemoryQuality();
 			
-		Quality curr = memq;
-			
-		currentQuality = curr;
+		currentQuality = memq;
 	}
 	
 	
@@ -78,7 +76,7 @@ public class QualityManager{
 		}
 	}
 	
-	public static void P(){
+	public static void DetectScreenQuality(){
 		if(Screen.width < 800){
 			currentQuality = Quality.Low;
 		}else if(Screen.width < 1000){

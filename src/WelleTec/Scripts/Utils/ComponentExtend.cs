@@ -19,7 +19,7 @@ public static class ComponentExtend
 
 	public static T GetComponentInParent<T>(this Component component) where T : Component
 	{
-		return (T)(object)(component.GetComponentInParent(typeof(T)));
+		return (T)component.GetComponentInParent(typeof(T));
 	}
 	
 	
@@ -33,7 +33,7 @@ public static class ComponentExtend
 
 	public static T SafeGetComponent<T>(this GameObject gameObject) where T : Component
 	{
-		return (T)(object)(gameObject.SafeGetComponent(typeof(T)));
+		return (T)gameObject.SafeGetComponent(typeof(T));
 	}
 	
 	public static Component SafeGetComponent(this Component component, System.Type type)
@@ -46,7 +46,7 @@ public static class ComponentExtend
 	
 	public static T SafeGetComponent<T>(this Component component) where T : Component
 	{
-		return (T)(object)(component.SafeGetComponent(typeof(T)));
+		return (T)component.SafeGetComponent(typeof(T));
 	}
 	
 	
