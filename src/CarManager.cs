@@ -374,9 +374,9 @@ public class CarManager : Singleton<CarManager>
 	}
 
 	public static Transform LoadShowingCar(int carIdx, int wheelID, int ventID, int orID, bool showEffect = true) {
-		Transform obj = LoadCarAsset(carIdx, "UICar", Vector3.zero, Vector3.zero);
-		obj.GetComponent<RGKCar_Setup>().SetUpShowingCar(wheelID, ventID, orID, showEffect);
-		return obj;
+		Transform car = LoadCarAsset(carIdx, "UICar", Vector3.zero, Vector3.zero);
+		car.GetComponent<RGKCar_Setup>().SetUpShowingCar(wheelID, ventID, orID, showEffect);
+		return car;
 	}
 
 	#endregion Add Component

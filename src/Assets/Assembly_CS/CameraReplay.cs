@@ -66,8 +66,8 @@ public class CameraReplay : CameraFollow
 		if (target != null)
 		{
 			Vector3 targetPos = target.position;
-			Vector3 dir2 = targetPos - currentTargetPos;
-			currentTargetPos += dir2 * Time.deltaTime * moveSpeed;
+			Vector3 toTarget = targetPos - currentTargetPos;
+			currentTargetPos += toTarget * Time.deltaTime * moveSpeed;
 			mTransform.LookAt(currentTargetPos);
 			GetTargetPos(currentTargetPos);
 			mTransform.position = Vector3.Lerp(mTransform.position, cameraPos, Time.deltaTime);

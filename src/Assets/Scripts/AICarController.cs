@@ -305,9 +305,9 @@ public class AICarController : CarBase
 
         Vector2 carToTarget = (targetPos - carPos2D).normalized;
         //calc angle
-        float angle2 = Vector2.Angle(carForward2D, carToTarget);
+        float angle = Vector2.Angle(carForward2D, carToTarget);
         float sign = 1.0f;
-        if (angle2 > 160.0f)
+        if (angle > 160.0f)
         {
             sign = Mathf.Sign(steerInput);
         }
@@ -316,12 +316,12 @@ public class AICarController : CarBase
             float cross = Cross2D(carForward2D, carToTarget);
             sign = cross >= 0 ? -1 : 1;
         }
-        if (angle2 > 170.0f && sign * steerInput < 0.0f)
+        if (angle > 170.0f && sign * steerInput < 0.0f)
         {
             sign = -sign;
         }
 
-        steerInput = sign * Mathf.Clamp01(angle2 / carSetup.WheelData.MaxSteeringAngle);
+        steerInput = sign * Mathf.Clamp01(angle / carSetup.WheelData.MaxSteeringAngle);
 
         //回条子速度会限制
         float slow = 1.0f;

@@ -9,16 +9,16 @@ public class CubicBezierCurve {
 	
 	//final position
 	public void Interpolate (float t, out Vector2 point) {
-		float tt0 = (t*t);
-		float ttt0 = (tt0 * t);
-		float u0 = (1.0f - t);
-		float uu = (u0 * u0);
-		float uuu = (uu * u0);
+		float tt = (t*t);
+		float ttt = (tt * t);
+		float u = (1.0f - t);
+		float uu = (u * u);
+		float uuu = (uu * u);
 
 		point = (p0 * uuu);
 		point += (3.0f * p1 * uu * t);	
-		point += (3.0f * p2 * u0 * tt0);
-		point += (p3 * ttt0);
+		point += (3.0f * p2 * u * tt);
+		point += (p3 * ttt);
 	}	
 
 	public void DrawCurve(LineRenderer lineRender)

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class DontDestory : MonoBehaviour {
 
-	static DontDestory i;
+	static DontDestory instance;
 
 	void Awake() {
-		if (i == null) {
-			i = this;
+		if (instance == null) {
+			instance = this;
 			DontDestroyOnLoad (gameObject);
 		}
 		else

@@ -133,9 +133,9 @@ public class GameDataManager : Singleton<GameDataManager> {
 		}
 		
 		//WeeklyQuest:
-		int[] types2 = data.weeklyQuestType;
-		for (int i = 0; i < types2.Length; i++){
-			QuestWeeklyData d = CSVData.instance.questWeeklyData[types2[i]];
+		int[] weeklyTypes = data.weeklyQuestType;
+		for (int i = 0; i < weeklyTypes.Length; i++){
+			QuestWeeklyData d = CSVData.instance.questWeeklyData[weeklyTypes[i]];
 			if(d.value <= data.weeklyQuestNum[i]){
 				continue;
 			}

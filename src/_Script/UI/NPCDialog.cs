@@ -126,8 +126,8 @@ public class NPCDialog : MonoBehaviour
         currentShowIdx = idx;
         //show
         Vector3 offDis = Vector3.zero;
-        float dis = 30;
-        float dis2 = -60;
+        float handOffsetX = 30;
+        float handOffsetY = -60;
         switch (idx)
         {
             case 1:
@@ -135,9 +135,9 @@ public class NPCDialog : MonoBehaviour
                 target = main.garageBt.transform;
                 break;
             case 2:
-                dis2 -= 20;
-                GarageView welCome = (GarageView)(Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin).view);
-                target = welCome.smallBt[3].transform;
+                handOffsetY -= 20;
+                GarageView garage2 = (GarageView)(Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin).view);
+                target = garage2.smallBt[3].transform;
                 break;
             case 3:
                 GarageView garage3 = (GarageView)(Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin).view);
@@ -146,7 +146,7 @@ public class NPCDialog : MonoBehaviour
             case 4:
                 GarageView garage4 = (GarageView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.GarageWin).view;
                 target = garage4.buyBt.transform;
-                dis2 += 5;
+                handOffsetY += 5;
                 break;
             case 5:
                 Singleton<GameDataManager>.Instance.playerData.tutorialState = 3;
@@ -169,7 +169,7 @@ public class NPCDialog : MonoBehaviour
             case 9:
                 StoryModeInfoView storyBattle = (StoryModeInfoView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.StoryModeInfoWin).view;
                 target = storyBattle.nextBt.transform;
-                dis2 += 5;
+                handOffsetY += 5;
                 break;
             case 10:
                 StoryModeInfoView storyWeapon = (StoryModeInfoView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.StoryModeInfoWin).view;
@@ -195,12 +195,12 @@ public class NPCDialog : MonoBehaviour
             case 10005:
                 ResultWinView resultWin = (ResultWinView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.ResultWin).view;
                 target = resultWin.nextBt.transform;
-                dis2 += 10;
+                handOffsetY += 10;
                 break;
             case 10006:
                 LevelResultView levelResult = (LevelResultView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.LevelResultWin).view;
                 target = levelResult.nextBt.transform;
-                dis2 += 10;
+                handOffsetY += 10;
                 break;
         }
 
@@ -208,8 +208,8 @@ public class NPCDialog : MonoBehaviour
         showPanel.parent = target.transform.parent;
         target.parent = showPanel;
         Vector3 pos = target.transform.localPosition;
-        pos.y += dis2;
-        pos.x += dis;
+        pos.y += handOffsetY;
+        pos.x += handOffsetX;
         hand.transform.localPosition = pos;
         target.GetComponent<UIWidget>().BroadcastMessage("ParentHasChanged", SendMessageOptions.DontRequireReceiver);
 

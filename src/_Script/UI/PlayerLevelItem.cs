@@ -6,8 +6,8 @@ public class PlayerLevelItem : MonoBehaviour
     public UILabel levelLabel;
     public UILabel abilityLabel;
 
-    private Color c1 = new Color(114 / 255.0f, 201 / 255.0f , 105 / 255.0f , 1); //71c969
-    private Color c2 = new Color(103 / 255.0f , 185 / 255.0f , 253 / 255.0f, 1); //67b9fd
+    private Color reachedColor = new Color(114 / 255.0f, 201 / 255.0f , 105 / 255.0f , 1); //71c969
+    private Color currentColor = new Color(103 / 255.0f , 185 / 255.0f , 253 / 255.0f, 1); //67b9fd
     public void Init(int lv)
     {
         levelLabel.text = "Lv." + (lv + 1).ToString();
@@ -18,14 +18,14 @@ public class PlayerLevelItem : MonoBehaviour
             abilityLabel.text = s;
             if (lv == playerLv)
             {
-                levelLabel.color = c2;
-                abilityLabel.color = c2;
+                levelLabel.color = currentColor;
+                abilityLabel.color = currentColor;
                 GetComponent<UISprite>().spriteName = "biankuang1_lan";
             }
             else
             {
-                levelLabel.color = c1;
-                abilityLabel.color = c1;
+                levelLabel.color = reachedColor;
+                abilityLabel.color = reachedColor;
             }
         }
     }

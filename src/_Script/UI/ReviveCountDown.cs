@@ -16,10 +16,10 @@ public class ReviveCountDown : MonoBehaviour
         enabled = false;
     }
 
-    public void StartShow(GameObject _caller, float _endTick)
+    public void StartShow(GameObject _caller, float _duration)
     {
         caller = _caller;
-        endTick = _endTick + Time.time;
+        endTick = _duration + Time.time;
         enabled = true;
     }
 

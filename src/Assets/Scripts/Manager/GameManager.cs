@@ -323,13 +323,13 @@ public class PitchManager : Singleton<PitchManager> {
 	}
 	
 	public void Init(GameType type){
-		UnityEngine.Object t;
+		UnityEngine.Object pitch;
 		if(GlobalData.PitchIdx == 1 || GlobalData.PitchIdx == 3){
-			t = Instantiate(Resources.Load("Pitch01"));
+			pitch = Instantiate(Resources.Load("Pitch01"));
 		}else{
-			t = Instantiate(Resources.Load("Pitch02"));
+			pitch = Instantiate(Resources.Load("Pitch02"));
 		}
-		pitchInfo = ((GameObject)t).GetComponent<PitchInfo>();
+		pitchInfo = ((GameObject)pitch).GetComponent<PitchInfo>();
 		switch (type) {
 			case GameType.NormalMatch:
 				GameObject ball2 = Instantiate (Resources.Load ("Ball")) as GameObject;
@@ -340,9 +340,9 @@ public class PitchManager : Singleton<PitchManager> {
 				ballStates = new BallTargetState[Ball_Num];
 				activeBallsNum = Ball_Num;
 				for (int i = 0; i < Ball_Num; ++i) {
-					GameObject balls = Instantiate (Resources.Load ("Ball")) as GameObject;
+					GameObject ball = Instantiate (Resources.Load ("Ball")) as GameObject;
 					ballStates[i] = new BallTargetState ();
-					ballStates[i].ballTransform = balls.transform;
+					ballStates[i].ballTransform = ball.transform;
 					ballStates[i].ballTransform.position = new Vector3 (-40 + i * 10, 3, 0f);
 				}
 			Singleton<PitchManager>.Instance.ballTrans = ballStates[4].ballTransform;
@@ -375,9 +375,9 @@ public class PitchManager : Singleton<PitchManager> {
 		for (int i = 0; i < Ball_Num; ++i) {
 			if(ballStates[i].ballTransform.gameObject.active){
 				ballStates[i].ballTransform.position = new Vector3 (-40 + i * 10, 3, 0f);
-				Rigidbody t = ballStates[i].ballTransform.rigidbody;
-				t.velocity = Vector3.zero;
-				t.angularVelocity = Vector3.zero;
+				Rigidbody rb = ballStates[i].ballTransform.rigidbody;
+				rb.velocity = Vector3.zero;
+				rb.angularVelocity = Vector3.zero;
 			}
 		}
 

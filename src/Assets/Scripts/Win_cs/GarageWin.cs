@@ -14,7 +14,7 @@ public class GarageWin : WindowBase
 	private int carBp;
 	private float currentHP;
 	private float currentV;
-	private float currentNo2;
+	private float currentN2O;
 	
 	public override void Show()
 	{
@@ -510,7 +510,7 @@ public class GarageWin : WindowBase
 		{
 			n2o += CSVData.instance.decorData[orIdx].max_fuel;
 		}
-		currentNo2 = Mathf.Min(n2o, MAX_N2O);
+		currentN2O = Mathf.Min(n2o, MAX_N2O);
 
 	}
 	
@@ -530,7 +530,7 @@ public class GarageWin : WindowBase
 			gameView.SetSlider(1, currentV / MAX_V, boostV / MAX_V);
 			
 			float boostN2o = CSVData.instance.carItemData[selectId].max_fuel - CSVData.instance.carItemData[playerId].max_fuel;
-			gameView.SetSlider(2, currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
+			gameView.SetSlider(2, currentN2O / MAX_N2O,boostN2o / MAX_N2O);
 		}
 			break;
 		case 1:
@@ -545,7 +545,7 @@ public class GarageWin : WindowBase
 			gameView.SetSlider(1, currentV / MAX_V, boostV / MAX_V);
 			
 			float boostN2o = CSVData.instance.rocketData[selectId].max_fuel - CSVData.instance.rocketData[playerId].max_fuel;
-			gameView.SetSlider(2, currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
+			gameView.SetSlider(2, currentN2O / MAX_N2O,boostN2o / MAX_N2O);
 		}
 			break;
 		case 2:
@@ -560,7 +560,7 @@ public class GarageWin : WindowBase
 			gameView.SetSlider(1, currentV / MAX_V, boostV / MAX_V);
 			
 			float boostN2o = CSVData.instance.tyreData[selectId].max_fuel - CSVData.instance.tyreData[playerId].max_fuel;
-			gameView.SetSlider(2, currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
+			gameView.SetSlider(2, currentN2O / MAX_N2O,boostN2o / MAX_N2O);
 		}
 			break;
 		case 3:
@@ -572,7 +572,7 @@ public class GarageWin : WindowBase
 			{
 				gameView.SetSlider(0,currentHP / MAX_HP,0);
 				gameView.SetSlider(1,currentV / MAX_V,0);
-				gameView.SetSlider(2,currentNo2 / MAX_N2O,0);
+				gameView.SetSlider(2,currentN2O / MAX_N2O,0);
 			}
 			else if (playerId >= 0)
 			{
@@ -583,7 +583,7 @@ public class GarageWin : WindowBase
 				gameView.SetSlider(1,currentV / MAX_V,boostV / MAX_V);
 				
 				float boostN2o = (selectId >= 0 ? CSVData.instance.decorData[selectId].max_fuel : 0) - CSVData.instance.decorData[playerId].max_fuel;
-				gameView.SetSlider(2,currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
+				gameView.SetSlider(2,currentN2O / MAX_N2O,boostN2o / MAX_N2O);
 			}
 			else
 			{
@@ -594,7 +594,7 @@ public class GarageWin : WindowBase
 				gameView.SetSlider(1,currentV / MAX_V,boostV / MAX_V);
 				
 				float boostN2o = CSVData.instance.decorData[selectId].max_fuel;
-				gameView.SetSlider(2,currentNo2 / MAX_N2O,boostN2o / MAX_N2O);
+				gameView.SetSlider(2,currentN2O / MAX_N2O,boostN2o / MAX_N2O);
 			}
 		}
 			break;

@@ -35,11 +35,11 @@ public class LevelResultView : WindowView
 		bool biggerThan10 = num > 9;
 		if (biggerThan10)
 		{
-			int unit = num / 10;
-			int bit = num % 10;
-			redNumSprites[0].spriteName = redNumSpriteName[bit];
+			int tens = num / 10;
+			int ones = num % 10;
+			redNumSprites[0].spriteName = redNumSpriteName[ones];
 			redNumSprites[1].enabled = true;
-			redNumSprites[1].spriteName = redNumSpriteName[unit];
+			redNumSprites[1].spriteName = redNumSpriteName[tens];
 		}
 		else
 		{
@@ -96,11 +96,11 @@ public class LevelResultView : WindowView
 		bool biggerThan10 = num > 9;
 		if (biggerThan10)
 		{
-			int unit = num / 10;
-			int bit = num % 10;
-			blueNumSprites[0].spriteName = blueNumSpriteName[bit];
+			int tens = num / 10;
+			int ones = num % 10;
+			blueNumSprites[0].spriteName = blueNumSpriteName[ones];
 			blueNumSprites[1].enabled = true;
-			blueNumSprites[1].spriteName = blueNumSpriteName[unit];
+			blueNumSprites[1].spriteName = blueNumSpriteName[tens];
 		}
 		else
 		{

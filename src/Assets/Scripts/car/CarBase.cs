@@ -149,22 +149,22 @@ public class CarBase : MonoBehaviour {
 		if (isBoost) Boost();
 		if (smoothSteering) {
 			Vector3 fwd = mTransform.forward;
-			float velocity = mRigidbody.velocity.magnitude;
-			float f3 = 0;
-			if (velocity > 1) {
-				Vector3 normalized = mRigidbody.velocity * (1 / velocity);
-				float num3 = -Mathf.Asin(Mathf.Clamp(Vector3.Cross(normalized, fwd).y, -1, 1));
-				f3 = num3 / (carWheels[0].maxSteeringAngle * 0.017453292f);
+			float speed = mRigidbody.velocity.magnitude;
+			float slipSteer = 0;
+			if (speed > 1) {
+				Vector3 moveDir = mRigidbody.velocity * (1 / speed);
+				float slipAngle = -Mathf.Asin(Mathf.Clamp(Vector3.Cross(moveDir, fwd).y, -1, 1));
+				slipSteer = slipAngle / (carWheels[0].maxSteeringAngle * Mathf.Deg2Rad);
 			}
 			if (steerInput < steer) {
-				float num4 = steer > 0 ? (1 / (steerReleaseSpeed + steerReleaseSpeedOnVel * velocity)) : (1 / (steerSpeed + steerSpeedOnVel * velocity));
-				if (steer > f3) num4 *= 1+((steer - f3) * steerCorrectionFactor);
-				steer -= num4*Time.deltaTime;
+				float steerRate = steer > 0 ? (1 / (steerReleaseSpeed + steerReleaseSpeedOnVel * speed)) : (1 / (steerSpeed + steerSpeedOnVel * speed));
+				if (steer > slipSteer) steerRate *= 1+((steer - slipSteer) * steerCorrectionFactor);
+				steer -= steerRate*Time.deltaTime;
 				if (steerInput > steer) steer = steerInput;
 			} else if (steerInput > steer) {
-				float num5 = steer < 0 ? (1 / (steerReleaseSpeed + steerReleaseSpeedOnVel * velocity)) : (1 / (steerSpeed + steerSpeedOnVel * velocity));
-				if (steer < f3) num5 *= 1+((f3 - steer) * steerCorrectionFactor);
-				steer += num5*Time.deltaTime;
+				float steerRate = steer < 0 ? (1 / (steerReleaseSpeed + steerReleaseSpeedOnVel * speed)) : (1 / (steerSpeed + steerSpeedOnVel * speed));
+				if (steer < slipSteer) steerRate *= 1+((slipSteer - steer) * steerCorrectionFactor);
+				steer += steerRate*Time.deltaTime;
 				if (steerInput < steer) steer = steerInput;
 			}
 		} else {

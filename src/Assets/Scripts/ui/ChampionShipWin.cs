@@ -215,18 +215,18 @@ public class ChampionShipWin : WindowBase {
 			state = playerData.cup2State;
 			matchInfo = playerData.deathCup;
 		}
-		bool isFullPitch = false;
+		bool isRoundOver = false;
 		if (state < 3) {
 			if (isWin) {
 				if ((++matchInfo[0].score1) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			} else {
 				if ((++matchInfo[0].score2) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			}
-			if (isFullPitch) {
+			if (isRoundOver) {
 				FakeResult_8to4_full(matchInfo);
 				state = 3;
 			} else {
@@ -236,14 +236,14 @@ public class ChampionShipWin : WindowBase {
 		} else if (state < 6) {
 			if (isWin) {
 				if ((++matchInfo[4].score1) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			} else {
 				if ((++matchInfo[4].score2) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			}
-			if (isFullPitch) {
+			if (isRoundOver) {
 				TeamUp2(matchInfo);
 				state = 6;
 			} else {
@@ -253,14 +253,14 @@ public class ChampionShipWin : WindowBase {
 		} else {
 			if (isWin) {
 				if ((++matchInfo[6].score1) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			} else {
 				if ((++matchInfo[6].score2) == 2) {
-					isFullPitch = true;
+					isRoundOver = true;
 				}
 			}
-			if (isFullPitch) {
+			if (isRoundOver) {
 				state = 9;
 			} else {
 				state++;

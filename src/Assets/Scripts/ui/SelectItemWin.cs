@@ -6,7 +6,7 @@ public class SelectItemView : WindowView
 	
 	public Transform firstItem;
 	
-	internal BoostItem[] weaponItems;
+	internal BoostItem[] boostItems;
 }
 
 public class SelectItemWin : WindowBase
@@ -28,19 +28,19 @@ public class SelectItemWin : WindowBase
 		
 		Transform parent = gameView.firstItem.parent;
 		
-		if (gameView.weaponItems == null) {
-			gameView.weaponItems = new BoostItem[6];
-			gameView.weaponItems[0] = gameView.firstItem.GetComponent<BoostItem>();
+		if (gameView.boostItems == null) {
+			gameView.boostItems = new BoostItem[6];
+			gameView.boostItems[0] = gameView.firstItem.GetComponent<BoostItem>();
 			
 			for (int i = 1; i < 6; i++) {
-				Transform temp = GameObject.Instantiate (gameView.firstItem) as Transform;
-				temp.parent = parent;
-				temp.localPosition = new Vector3 (0,
+				Transform item = GameObject.Instantiate (gameView.firstItem) as Transform;
+				item.parent = parent;
+				item.localPosition = new Vector3 (0,
 				                                  - 88 * i,
 				                                  0);
-				temp.localScale = Vector3.one;
+				item.localScale = Vector3.one;
 				
-				gameView.weaponItems[i] = temp.GetComponent<BoostItem>();
+				gameView.boostItems[i] = item.GetComponent<BoostItem>();
 			}
 		}
 		UpdateChild ();
@@ -49,7 +49,7 @@ public class SelectItemWin : WindowBase
 	void UpdateChild ()
 	{
 		for (int i =0 ; i < 6 ; i++ ) {
-			gameView.weaponItems[i].Init (i);
+			gameView.boostItems[i].Init (i);
 		}
 	}
 	

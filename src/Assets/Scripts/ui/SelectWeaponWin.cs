@@ -33,14 +33,14 @@ public class SelectWeaponWin : WindowBase
 			gameView.weaponItems[0] = gameView.firstItem.GetComponent<WeaponItem>();
 			
 			for (int i = 1; i < 10; i++) {
-				Transform temp = GameObject.Instantiate (gameView.firstItem) as Transform;
-				temp.parent = parent;
-				temp.localPosition = new Vector3 (0,
+				Transform item = GameObject.Instantiate (gameView.firstItem) as Transform;
+				item.parent = parent;
+				item.localPosition = new Vector3 (0,
 				                                  - 88 * i,
 				                                  0);
-				temp.localScale = Vector3.one;
+				item.localScale = Vector3.one;
 				
-				gameView.weaponItems[i] = temp.GetComponent<WeaponItem>();
+				gameView.weaponItems[i] = item.GetComponent<WeaponItem>();
 			}
 		}
 		UpdateChild ();

@@ -114,11 +114,11 @@ public class StoryModeInfoWin : WindowBase
 		LevelMissionData[] dataArr = CSVData.instance.levelMissionData;
 		gameView.missionTxts[0].text = dataArr[0].mission;
 		
-		string temp = dataArr[(levelData.mission2 - 1)].mission;
-		gameView.missionTxts[1].text = string.Format (temp, levelData.v2);
+		string missionFormat = dataArr[(levelData.mission2 - 1)].mission;
+		gameView.missionTxts[1].text = string.Format (missionFormat, levelData.v2);
 		
-		temp = dataArr[(levelData.mission3 - 1)].mission;
-		gameView.missionTxts[2].text = string.Format (temp, levelData.v3);
+		missionFormat = dataArr[(levelData.mission3 - 1)].mission;
+		gameView.missionTxts[2].text = string.Format (missionFormat, levelData.v3);
 		
 		int starLevel = Singleton<GameDataManager>.Instance.playerData.levelStar[level];
 		

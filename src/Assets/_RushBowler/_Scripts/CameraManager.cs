@@ -68,11 +68,11 @@ public class CameraManager : Singleton<CameraManager>
             else
             {
                 float s = 1f - (endSmooth - Time.time) / smoothTime;
-                Quaternion lastR = mTransform.rotation;
-                Vector3 lastP = mTransform.position;
+                Quaternion newRotation = mTransform.rotation;
+                Vector3 newPosition = mTransform.position;
                 lastCameraFollow.OnUpdate();
-                mTransform.rotation = Quaternion.Lerp(mTransform.rotation, lastR, s);
-                mTransform.position = Vector3.Lerp(mTransform.position, lastP, s);
+                mTransform.rotation = Quaternion.Lerp(mTransform.rotation, newRotation, s);
+                mTransform.position = Vector3.Lerp(mTransform.position, newPosition, s);
             }
         }
         if(isShaking && cameraFollow.isEnableShaking)

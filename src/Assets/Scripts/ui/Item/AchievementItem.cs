@@ -226,10 +226,10 @@ public class AchievementItem : MonoBehaviour {
 	}
 		
 	
-	public void SetSlide(int v1, int v2)
+	public void SetSlide(int progress, int goal)
 	{
-		progressSlider.value = (float)(v1) / (float)(v2);
-		progressLabel.text = v1.ToString() + "/" + v2.ToString();
+		progressSlider.value = (float)progress / goal;
+		progressLabel.text = progress.ToString() + "/" + goal.ToString();
 	}
 	
 	public void SetStar(int starsNum)
