@@ -127,11 +127,11 @@ public class ChampionShipWin : WindowBase {
 		
 		bool hasGetReward = (type == 0 ? playerData.hasGetReward1 : playerData.hasGetReward2);
 		if (isFinished && !hasGetReward) {
-			int star = 0;
+			int exp = 0;
 			int coin = 0;
 			switch (rank) {
 				case 1:
-					star = 10;
+					exp = 10;
 					coin = 2000;
 					GameDataManager.Instance.CheckQuest(type == 0 ? 11:12 , 1);
 
@@ -142,17 +142,17 @@ public class ChampionShipWin : WindowBase {
 				}
 					break;
 				case 2:
-					star = 8;
+					exp = 8;
 					coin = 1000;
 					break;
 				case 3:
-					star = 5;
+					exp = 5;
 					coin = 500;
 					break;
 			}
-			GameDataManager.Instance.AddExp(star);
+			GameDataManager.Instance.AddExp(exp);
 			GameDataManager.Instance.CoinNum += coin;
-			gameView.reward.ShowRankReward(rank, star, coin);
+			gameView.reward.ShowRankReward(rank, exp, coin);
 			if (type == 0) {
 				playerData.hasGetReward1 = true;
 			} else {
