@@ -85,13 +85,13 @@ public class CSVReader
 		}
 		else if (f.FieldType == typeof(int[])) {	// int[]
 			if( string.IsNullOrEmpty(value) )
-				f.SetValue (ob, (int[])null);
+				f.SetValue (ob, null);
 			else
 				f.SetValue (ob, CSVReader.StringToInts (value));
 		}
 		else if (f.FieldType == typeof(float[])) {	// float[]
 			if( string.IsNullOrEmpty(value) )
-				f.SetValue (ob, (float[])null);
+				f.SetValue (ob, null);
 			else
 				f.SetValue (ob, CSVReader.StringToFloats (value));
 		}

@@ -79,8 +79,8 @@ public class Ball : MonoBehaviour
 		
 		//加大一下速度和方向上的反弹量
 		Vector3 v = mRigidbody.velocity;
-		v.x *= 1.5f;
-		v.z *= 1.5f;
+		v.x *= bounceMultiplier;
+		v.z *= bounceMultiplier;
 		v.y *= 0.5f;
 		
 		if(v.y > 30)
