@@ -46,9 +46,7 @@ public class QualityManager{
 	static void DetectQuality () {
 		hasInit = true;
 			
-		Quality memq = GetMemoryQuality();
-			
-		currentQuality = memq;
+		currentQuality = GetMemoryQuality();
 	}
 	
 	
